@@ -1,0 +1,33 @@
+using UnityEngine;
+
+[RequireComponent(typeof(ParticleSystem))]
+public class CFX3_AutoStopLoopedEffect : MonoBehaviour {
+
+	private float d;
+	public float effectDuration = 2.5f;
+	
+	void OnEnable() {
+		// The countdown restarts on every enable and fires the stop once.
+		d = effectDuration;
+
+	}
+
+	
+	
+	void Update () {
+		if (d>0) {
+			d -= Time.deltaTime;
+			 if (d<=0) {
+				// Stopping with children halts emission while existing particles finish.
+				particleSystem.Stop(true);
+
+				CFX3_Demo_Translate translation = gameObject.GetComponent<CFX3_Demo_Translate>();
+				if (translation != null)
+					translation.enabled = false;
+			}
+		}
+	
+	}
+	
+
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class CFX_InspectorHelp : MonoBehaviour {
+	public bool Locked;
+	public string Title;
+	public string HelpText;
+	public int MsgType;
+	
+	/// <summary>
+	/// Adds an entry to the component's Inspector menu that clears Locked.
+	/// </summary>
+	[ContextMenu("Unlock editing")]
+	void Unlock() {
+		Locked = false;
+	}
+}

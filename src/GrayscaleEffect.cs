@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Ramp texture and offset go to the shader every frame, so inspector edits apply live.
+/// </summary>
+[ExecuteInEditMode]
+[AddComponentMenu("Image Effects/Color Adjustments/Grayscale")]
+public class GrayscaleEffect : ImageEffectBase
+{
+	public Texture textureRamp;
+	public float rampOffset;
+
+	// Called by camera to apply image effect
+	void OnRenderImage (RenderTexture source, RenderTexture destination)
+	{
+		material.SetTexture ("_RampTex", textureRamp);
+		material.SetFloat ("_RampOffset", rampOffset);
+		Graphics.Blit (source, destination, material);
+	}
+}

@@ -1,0 +1,138 @@
+using UnityEngine;
+
+public class PowerupManager : MonoBehaviour {
+
+	public GameControll GameScript;
+	public bool Powerup;
+	public bool Ability;
+	public SelectedPowerup powerup;
+	public SelectedAbility ability;
+	public Texture2D texture;
+	public UITexture sprite;
+	public GameObject unavailablePowerupPopup;
+	public GameObject unavailableAbilityPopup;
+	public GameObject dropDown;
+	public SelectionCount selectionCount;
+
+	public void Start () {
+			
+
+	}
+
+		public void OnClick () {
+
+		if (Powerup) {
+						switch (powerup) {
+
+						case SelectedPowerup.SLOWMO:
+								if (PlayerPrefs.HasKey ("SlowmoLevel")) {
+										GameScript.selectedPowerup = SelectedPowerup.SLOWMO;
+										PlayerPrefs.SetInt ("Powerup", 0);
+								} 
+
+								break;
+
+						case SelectedPowerup.INVISIBLE:
+								if (PlayerPrefs.HasKey ("InvisibleLevel")) {
+										GameScript.selectedPowerup = SelectedPowerup.INVISIBLE;
+										PlayerPrefs.SetInt ("Powerup", 1);
+								} 
+
+								break;
+
+						case SelectedPowerup.XRAY:
+								if (PlayerPrefs.HasKey ("XrayLevel")) {
+										GameScript.selectedPowerup = SelectedPowerup.XRAY;
+										PlayerPrefs.SetInt ("Powerup", 2);
+								} 
+
+								break;
+
+						case SelectedPowerup.AIR_BREAKS:
+								if (PlayerPrefs.HasKey ("AirBreaksLevel")) {
+										GameScript.selectedPowerup = SelectedPowerup.AIR_BREAKS;
+										PlayerPrefs.SetInt ("Powerup", 3);
+								} 
+
+								break;
+
+						case SelectedPowerup.NONE:
+
+								GameScript.selectedPowerup = SelectedPowerup.NONE;
+								PlayerPrefs.SetInt ("Powerup", -1);
+
+								break;
+
+						}
+
+				}
+
+				if (Ability) {
+
+						switch (ability) {
+
+						case SelectedAbility.DECREASE_DAMAGE:
+								if (PlayerPrefs.HasKey ("DecreaseDamageLevel") && PlayerPrefs.GetInt ("DecreaseDamageLevel") != 0) {
+
+										GameScript.selectedAbility = SelectedAbility.DECREASE_DAMAGE;
+										PlayerPrefs.SetInt ("Ability", 3);
+								} else {
+									unavailableAbilityPopup.SetActive(true);
+									dropDown.SetActive(false);
+								}
+
+								break;
+
+						case SelectedAbility.MAGNET:
+								if (PlayerPrefs.HasKey ("MagnetLevel") && PlayerPrefs.GetInt ("MagnetLevel") != 0) {
+
+										GameScript.selectedAbility = SelectedAbility.MAGNET;
+										PlayerPrefs.SetInt ("Ability", 2);
+								} else {
+									unavailableAbilityPopup.SetActive(true);
+									dropDown.SetActive(false);
+								}
+
+								break;
+
+						case SelectedAbility.HEAD_START:
+								if (PlayerPrefs.HasKey ("BoostLevel") && PlayerPrefs.GetInt ("BoostLevel") != 0) {
+
+										GameScript.selectedAbility = SelectedAbility.HEAD_START;
+										PlayerPrefs.SetInt ("Ability", 0);
+								} else {
+									unavailableAbilityPopup.SetActive(true);
+									dropDown.SetActive(false);
+								}
+
+								break;
+
+						case SelectedAbility.COIN_VALUE:
+							if (PlayerPrefs.HasKey ("CoinValueLevel") && PlayerPrefs.GetInt ("CoinValueLevel") != 0) {
+
+									GameScript.selectedAbility = SelectedAbility.COIN_VALUE;
+									PlayerPrefs.SetInt ("Ability", 1);
+							} else {
+									unavailableAbilityPopup.SetActive(true);
+									dropDown.SetActive(false);
+							}
+
+								break;
+
+						case SelectedAbility.NONE:
+
+
+								GameScript.selectedAbility = SelectedAbility.NONE;
+								PlayerPrefs.SetInt ("Ability", -1);
+
+								break;
+
+						}
+						
+
+						
+				}
+		selectionCount.refresh = true;
+	}
+	
+}
