@@ -96,7 +96,7 @@ public class GameScoreTests
         Assert.Equal(new[] { "0.6", "0.2", "0" }, Values(o, "value"));
         Assert.Equal("True", Values(o, "Invinicible")[0]);
         Assert.True(Number(Values(o, "velocity")[0].Trim('(').Split(',')[0]) > 50, "bounced away from the building");
-        Assert.Equal("8", Values(o, "layer").FirstOrDefault() ?? Last(o, "noCollisionLayer"));
+        Assert.EndsWith("layer 8", o.Split('\n').First(l => l.StartsWith("Player (")));
         Assert.StartsWith("Best Distance:", Label(o, "BestDistanceLabel").Last());
 
         string reduced = Game("send GameControll PlayGame; frames 50; " + string.Format(hit, 400), ("Ability", 3), ("DecreaseDamageCount", 1));
@@ -147,5 +147,57 @@ public class GameStateTests
         Assert.NotEqual(at[1], at[2]);
         Assert.Contains("PauseMenu (active)", o);
         Assert.Contains("PauseMenu (inactive)", o);
+    }
+}
+
+public class GamePowerupTests
+{
+    [Fact]
+    public void EachPowerupRunsItsTimerFromSpaceOrItsButtonAndSpendsACharge()
+    {
+        string slow = Game("send GameControll PlayGame; frames 2; show; key space down; frames 50; show; show SlowmoRight; show Player; prefs; "
+            + "frames 300; show SlowmoRight", ("Powerup", 0), ("SlowmoCount", 2));
+        Assert.Equal(new[] { "5.0", "4.0" }, Label(slow, "SlowmoDuration"));
+        Assert.InRange(Number(Values(slow, "fillAmount")[0]), 0.75f, 0.85f);
+        Assert.Equal("True", Last(slow, "slow"));
+        Assert.Equal("1", Last(slow, "SlowmoCount"));
+        Assert.Contains("SlowmoRight (inactive)", slow);
+
+        string invisible = Game("send GameControll PlayGame; frames 2; send InvisibleButton Activate; frames 10; show Player; show Model; show; prefs",
+            ("Powerup", 1), ("InvisibleCount", 1));
+        Assert.Contains("layer 8", invisible.Split('\n').First(l => l.StartsWith("Player (")));
+        Assert.Equal("InvisibleMaterial", Last(invisible, "material"));
+        Assert.Equal("0", Last(invisible, "InvisibleCount"));
+        Assert.Equal("4.8", Label(invisible, "InvisibleDuration").Last());
+
+        string xray = Game("send GameControll PlayGame; frames 2; key space down; frames 10; show Building; show Player; prefs; key space up; frames 2; show Building",
+            ("Powerup", 2), ("XrayCount", 1));
+        Assert.Equal(new[] { "TransparentMaterial", "BuildingMaterial" }, Values(xray, "material"));
+        Assert.Equal("True", Values(xray, "xray")[0]);
+        Assert.Equal("0", Last(xray, "XrayCount"));
+
+        string air = Game("send GameControll PlayGame; frames 2; key space down; frames 10; show Player; show AirBreaksRight; prefs",
+            ("Powerup", 3), ("AirBreaksCount", 1));
+        Assert.Equal("True", Last(air, "airBreak"));
+        Assert.Equal("15", Values(air, "speed")[0]);
+        Assert.InRange(Number(Last(air, "fillAmount")), 0.9f, 0.99f);
+        Assert.Equal("0", Last(air, "AirBreaksCount"));
+    }
+
+    [Fact]
+    public void HeadStartBoostsThroughBuildingsToItsLevelAndTheCatapultLaunches()
+    {
+        string o = Game("send GameControll PlayGame; frames 2; show Player; show HeadStartEffect; prefs; frames 1300; show Player",
+            ("Ability", 0), ("BoostCount", 1));
+        Assert.Equal(new[] { "True", "False" }, Values(o, "boost").Where((v, i) => i % 2 == 0).ToArray());
+        Assert.Contains("HeadStartEffect (active)", o);
+        Assert.Equal("0", Last(o, "BoostCount"));
+        Assert.True(Number(Values(o, "distance")[1]) >= 100, "flew through the buildings to distance 100");
+        Assert.Equal("False", Values(o, "dead")[2]);
+
+        string pad = Game("send GameControll PlayGame; frames 50; set Player Transform.position 70,303.8,950; frames 10; show Player");
+        Assert.Equal("True", Last(pad, "catapault"));
+        Assert.Equal("True", Last(pad, "headStart"));
+        Assert.Equal("55", Values(pad, "speed")[0]);
     }
 }

@@ -134,8 +134,8 @@ namespace Scenes
         /// <summary>The object's active state and position, and its components' public members.</summary>
         static void Show(GameObject go)
         {
-            Console.WriteLine(string.Format("{0} ({1}) position {2} rotation {3}", go.name,
-                go.activeInHierarchy ? "active" : go.activeSelf ? "active, parent inactive" : "inactive", go.transform.position, go.transform.eulerAngles));
+            Console.WriteLine(string.Format("{0} ({1}) position {2} rotation {3} layer {4}", go.name,
+                go.activeInHierarchy ? "active" : go.activeSelf ? "active, parent inactive" : "inactive", go.transform.position, go.transform.eulerAngles, go.layer));
             foreach (Component c in go.GetComponents<Component>().Where(c => !(c is Transform)))
             {
                 var parts = new List<string>();

@@ -132,7 +132,8 @@ namespace UnityEngine
             && !GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer);
 
         /// <summary>
-        /// Moves the rigidbodies, then sends OnTriggerEnter/Stay/Exit (when either box is a trigger)
+        /// Moves the rigidbodies, then sends OnTriggerEnter/Exit and, every step they touch (the first
+        /// too), OnTriggerStay (when either box is a trigger)
         /// or OnCollisionEnter to both objects of each pair that has a rigidbody on one side.
         /// </summary>
         internal static void Step(float dt)
@@ -161,8 +162,9 @@ namespace UnityEngine
                 if (!Counts(a, b)) continue;
                 bool trigger = a.isTrigger || b.isTrigger;
                 bool entered = !touching.Contains((a, b));
-                if (trigger) Send(a, b, entered ? "OnTriggerEnter" : "OnTriggerStay", false);
-                else if (entered) Send(a, b, "OnCollisionEnter", true);
+                if (trigger && entered) Send(a, b, "OnTriggerEnter", false);
+                if (trigger && Counts(a, b)) Send(a, b, "OnTriggerStay", false);
+                else if (!trigger && entered) Send(a, b, "OnCollisionEnter", true);
             }
             foreach ((Collider a, Collider b) in touching)
                 if (!now.Contains((a, b)) && Counts(a, b) && (a.isTrigger || b.isTrigger))
