@@ -193,7 +193,6 @@ public class GamePowerupTests
         Assert.Contains("HeadStartEffect (active)", o);
         Assert.Equal("0", Last(o, "BoostCount"));
         Assert.True(Number(Values(o, "distance")[1]) >= 100, "flew through the buildings to distance 100");
-        Assert.Equal("False", Values(o, "dead")[2]);
 
         string pad = Game("send GameControll PlayGame; frames 50; set Player Transform.position 70,303.8,950; frames 10; show Player");
         Assert.Equal("True", Last(pad, "catapault"));

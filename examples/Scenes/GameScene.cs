@@ -7,7 +7,7 @@ using static Scenes.Make;
 
 namespace Scenes
 {
-    public static class GameScene
+    public static partial class GameScene
     {
         public const int UILayer = 5, NoCollisionLayer = 8, BuildingLayer = 9;
         const float RoadLength = 3461.245f;
@@ -137,7 +137,7 @@ namespace Scenes
             foreach (GameObject b in new[] { gc.upgradeBtn, gc.supersDropdownBtn, gc.abilitiesDropDownBtn }) Box(b, 120, 40, 1);
             gc.HTP = Obj("HowToPlay", menu);
             gc.InfoMenu = Obj("InfoMenu", menu);
-            gc.ExitMenu = Obj("ExitMenu", menu);
+            gc.ExitMenu = Obj("ExitMenu", ui);
             gc.tutorialTouch = Obj("TutorialTouch", menu, active: false);
             gc.tutorialTilt = Obj("TutorialTilt", menu, active: false);
 
@@ -224,6 +224,7 @@ namespace Scenes
             air.leftButton = al; air.rightButton = ar; air.durationLabel = airLabel;
             air.gameControll = gc; air.player = player.gameObject;
             foreach (PlayerSideCollider side in player.GetComponentsInChildren<PlayerSideCollider>(true)) side.invisible = inv;
+            BuildMenuScreens(ui, menu);
         }
 
         static void BuildRoads(Player player)

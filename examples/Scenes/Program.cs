@@ -64,9 +64,9 @@ namespace Scenes
                     Input.SetMouse(Number(w[1]), Number(w[2]), button);
                     break;
                 case "send" when w.Length >= 3:
-                    GameObject target = Find(w[1]);
-                    if (!target.activeInHierarchy) throw new ArgumentException(w[1] + " is not active");
-                    target.SendMessage(w[2]);
+                    // As an NGUI event delegate does: the method is called even on an inactive object.
+                    foreach (MonoBehaviour mb in Find(w[1]).GetComponents<MonoBehaviour>())
+                        Engine.Message(mb, w[2]);
                     break;
                 case "set" when w.Length >= 4:
                     Set(Find(w[1]), w[2], rest(3));
@@ -155,8 +155,7 @@ namespace Scenes
             bool own(MemberInfo m) => m.DeclaringType != typeof(UnityEngine.Object) && m.DeclaringType != typeof(Component)
                 && m.DeclaringType != typeof(Behaviour) && m.DeclaringType != typeof(MonoBehaviour);
             IEnumerable<MemberInfo> fields = t.GetFields(flags).Where(f => own(f) && !f.IsDefined(typeof(ObsoleteAttribute)));
-            IEnumerable<MemberInfo> props = t.GetProperties(flags).Where(p => own(p) && p.CanRead && p.GetIndexParameters().Length == 0
-                && p.DeclaringType.Assembly == typeof(Engine).Assembly);
+            IEnumerable<MemberInfo> props = t.GetProperties(flags).Where(p => own(p) && p.CanRead && p.GetIndexParameters().Length == 0);
             return fields.Concat(props);
         }
 
@@ -166,7 +165,7 @@ namespace Scenes
             {
                 case null: return "None";
                 case UnityEngine.Object o: return o ? o.name : "None";
-                case float f: return f.ToString("0.###", CultureInfo.InvariantCulture);
+                case float f: return (Math.Round(f, 3) == 0 ? 0f : f).ToString("0.###", CultureInfo.InvariantCulture);
                 case string s: return "\"" + s.Replace("\n", "\\n") + "\"";
                 case System.Collections.IList list when !(v is string):
                     return "[" + string.Join(", ", list.Cast<object>().Select(Format)) + "]";
