@@ -15,7 +15,7 @@ namespace Scenes
         public static int Main(string[] args)
         {
             string scene = args.Length > 0 ? args[0] : "";
-            Action build = scene == "game" ? GameScene.Build : (Action)null;
+            Action build = scene == "game" ? GameScene.Build : scene == "addons" ? AddonsScene.Build : (Action)null;
             if (build == null)
             {
                 Console.Error.WriteLine("usage: Scenes game|addons < commands");
@@ -164,6 +164,7 @@ namespace Scenes
             switch (v)
             {
                 case null: return "None";
+                case Material m when m && m.Describe() != "": return m.name + " {" + m.Describe() + "}";
                 case UnityEngine.Object o: return o ? o.name : "None";
                 case float f: return (Math.Round(f, 3) == 0 ? 0f : f).ToString("0.###", CultureInfo.InvariantCulture);
                 case string s: return "\"" + s.Replace("\n", "\\n") + "\"";

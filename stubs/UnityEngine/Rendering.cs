@@ -86,8 +86,8 @@ namespace UnityEngine
         public float orthographicSize = 5f;
         public float fieldOfView = 60f;
         public float depth;
-        /// <summary>The last frame's image-effect outputs, one per effect, in order.</summary>
-        public RenderTexture[] lastEffectOutputs = new RenderTexture[0];
+        /// <summary>What each image effect blitted in the last frame, in order: material and values.</summary>
+        public string[] lastBlits = new string[0];
 
         public static Camera main =>
             Engine.LiveObjects().Where(g => g.tag == "MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
@@ -113,7 +113,7 @@ namespace UnityEngine
         {
             foreach (Camera cam in Engine.LiveObjects().SelectMany(g => g.components).OfType<Camera>().Where(c => c.enabled).ToList())
             {
-                var outputs = new List<RenderTexture>();
+                var blits = new List<string>();
                 var source = new RenderTexture(Screen.width, Screen.height, 24) { name = cam.name };
                 foreach (MonoBehaviour effect in cam.gameObject.components.OfType<MonoBehaviour>().ToList())
                 {
@@ -122,10 +122,10 @@ namespace UnityEngine
                     var dest = new RenderTexture(Screen.width, Screen.height, 24) { name = effect.GetType().Name };
                     try { m.Invoke(effect, new object[] { source, dest }); }
                     catch (TargetInvocationException e) { Debug.LogError(e.InnerException.GetType().Name + " in " + effect.GetType().Name + ".OnRenderImage: " + e.InnerException.Message); }
-                    outputs.Add(dest);
+                    blits.Add(effect.GetType().Name + ": " + (dest.blitMaterial ? dest.blitMaterial.name + " {" + dest.blitValues + "}" : "none"));
                     source = dest;
                 }
-                cam.lastEffectOutputs = outputs.ToArray();
+                cam.lastBlits = blits.ToArray();
             }
         }
 
