@@ -18,8 +18,9 @@ namespace Scenes
             BuildShop(menu);
             BuildSelection(menu);
 
-            Obj("SettingsTween", gc.SettingsMenu).AddComponent<UIPlayTween>();
-            gc.SettingsMenu.transform.Find("SettingsTween").gameObject.AddComponent<TweenDisable>();
+            GameObject tween = Obj("SettingsTween", gc.SettingsMenu);
+            tween.AddComponent<UIPlayTween>();
+            tween.AddComponent<TweenDisable>();
             UITable table = Obj("InfoTable", gc.InfoMenu).AddComponent<UITable>();
             table.padding = 10;
             for (int i = 0; i < 3; i++) Label("InfoLine" + i, table.gameObject, "Info " + (i + 1)).height = 30 + 10 * i;

@@ -292,8 +292,7 @@ namespace UnityEngine
                 }
         }
 
-        static List<MonoBehaviour> Behaviours() =>
-            objects.Where(g => g.activeInHierarchy && !g.destroyed).SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
+        static List<MonoBehaviour> Behaviours() => LiveObjects().SelectMany(g => g.components).OfType<MonoBehaviour>().ToList();
 
         static void Broadcast(string name)
         {

@@ -109,12 +109,12 @@ namespace UnityEngine
             transform.Subtree().Where(t => includeInactive || t.gameObject.activeInHierarchy)
                 .SelectMany(t => t.gameObject.components).Where(c => c is T && !c.destroyed).Cast<T>().ToArray();
 
-        /// <summary>Calls the named method on every script of this object, as Unity does.</summary>
+        /// <summary>Calls the named method on every script of this object, as Unity does (one that returns IEnumerator runs as a coroutine).</summary>
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             if (!activeInHierarchy) return;
             foreach (MonoBehaviour mb in components.OfType<MonoBehaviour>().ToList())
-                Engine.Call(mb, methodName, value);
+                Engine.Message(mb, methodName, value);
         }
 
         public Collider collider => GetComponent<Collider>();

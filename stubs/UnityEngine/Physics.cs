@@ -138,8 +138,9 @@ namespace UnityEngine
         /// </summary>
         internal static void Step(float dt)
         {
-            List<Collider> colliders = Engine.LiveObjects().SelectMany(g => g.components).OfType<Collider>().Where(c => c.enabled && !c.destroyed).ToList();
-            foreach (Rigidbody rb in Engine.LiveObjects().SelectMany(g => g.components).OfType<Rigidbody>().ToList())
+            List<Component> live = Engine.LiveObjects().SelectMany(g => g.components).ToList();
+            List<Collider> colliders = live.OfType<Collider>().Where(c => c.enabled && !c.destroyed).ToList();
+            foreach (Rigidbody rb in live.OfType<Rigidbody>())
                 rb.Integrate(dt);
 
             var bodies = colliders.ToDictionary(c => c, c => c.attachedRigidbody);
@@ -174,15 +175,8 @@ namespace UnityEngine
 
         static void Send(Collider a, Collider b, string message, bool collision)
         {
-            Deliver(a.gameObject, message, collision ? new Collision(b) : b);
-            Deliver(b.gameObject, message, collision ? new Collision(a) : a);
-        }
-
-        static void Deliver(GameObject go, string message, object arg)
-        {
-            if (!go.activeInHierarchy) return;
-            foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList())
-                Engine.Message(mb, message, arg);
+            a.gameObject.SendMessage(message, collision ? new Collision(b) : b);
+            b.gameObject.SendMessage(message, collision ? new Collision(a) : a);
         }
     }
 }
