@@ -94,7 +94,7 @@ namespace UnityEngine
                 else if (c is MonoBehaviour mb)
                 {
                     Disable(mb);
-                    StopCoroutines(mb, null);
+                    StopCoroutines(mb);
                 }
                 else c.EngineEnable(false);
             }
@@ -143,21 +143,21 @@ namespace UnityEngine
         /// <summary>A message as Unity sends it: one that returns IEnumerator runs as a coroutine.</summary>
         public static void Message(MonoBehaviour target, string name, object arg = null)
         {
-            if (Call(target, name, arg) is IEnumerator routine) StartCoroutine(target, routine, name);
+            if (Call(target, name, arg) is IEnumerator routine) StartCoroutine(target, routine);
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            var co = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+            var co = new Coroutine { owner = owner, routine = routine };
             if (routine == null) { co.done = true; return co; }
             coroutines.Add(co);
             Step(co);
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, string methodName)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
-            foreach (Coroutine co in coroutines.Where(c => c.owner == (object)owner && (methodName == null || c.methodName == methodName)))
+            foreach (Coroutine co in coroutines.Where(c => c.owner == (object)owner))
                 co.done = true;
         }
 

@@ -31,7 +31,6 @@ namespace UnityEngine
             set => constraints = value ? constraints | RigidbodyConstraints.FreezeRotation : constraints & ~RigidbodyConstraints.FreezeRotation;
         }
 
-        public void AddForce(Vector3 f) => force += f;
         /// <summary>A force in the body's own axes.</summary>
         public void AddRelativeForce(Vector3 f) => force += transform.rotation * f;
 

@@ -40,7 +40,6 @@ namespace UnityEngine
         readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
         public Material(Shader shader) { this.shader = shader; name = shader ? shader.name : "Material"; }
-        public Material(Material source) { shader = source.shader; name = source.name; values = new Dictionary<string, object>(source.values); }
 
         public void SetTexture(string n, Texture t) => values[n] = t;
         public Texture GetTexture(string n) => values.TryGetValue(n, out object v) ? v as Texture : null;
@@ -62,7 +61,6 @@ namespace UnityEngine
         public bool enabled = true;
         public Material[] materials = new Material[1];
         public Material material { get => materials.Length > 0 ? materials[0] : null; set { if (materials.Length == 0) materials = new Material[1]; materials[0] = value; } }
-        public Material sharedMaterial { get => material; set => material = value; }
     }
     public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer { }

@@ -23,7 +23,6 @@ namespace UnityEngine
         public static float time => (float)scaledTime;
         internal static double timeAsDouble => scaledTime;
         public static float realtimeSinceStartup => (float)clock.Elapsed.TotalSeconds;
-        public static int frameCount => Engine.frameCount;
 
         internal static void Reset()
         {
@@ -95,7 +94,6 @@ namespace UnityEngine
         };
 
         public static bool GetKey(string name) => held.Contains(KeyName(name));
-        public static bool GetKey(KeyCode key) => held.Contains(KeyName(key));
         public static bool GetKeyDown(string name) => pressed.Contains(KeyName(name));
         public static bool GetKeyDown(KeyCode key) => pressed.Contains(KeyName(key));
         public static bool GetKeyUp(string name) => released.Contains(KeyName(name));
@@ -244,7 +242,6 @@ namespace UnityEngine
         static readonly System.Random rng = new System.Random();
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
-        public static float value => (float)rng.NextDouble();
     }
 
     public static class SystemInfo
