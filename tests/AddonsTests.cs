@@ -61,7 +61,7 @@ public class AddonsTests
         Assert.Contains("error: no object named AutoDestruct", o);
         Assert.Contains("AutoDeactivate (inactive)", o);
         Assert.Contains("isPlaying=False", o.Split('\n').SkipWhile(l => !l.StartsWith("LoopedEffect")).ElementAt(1));
-        Assert.Equal("False", Values(o, "enabled")[o.Split('\n').TakeWhile(l => !l.StartsWith("  CFX3_Demo_Translate")).Sum(l => Values(l, "enabled").Length)]);
+        Assert.Contains("  CFX3_Demo_Translate: enabled=False", o);
         Assert.Equal(new[] { "False", "True" }, Values(o, "enableEmission").Skip(Values(o, "enableEmission").Length - 2).ToArray());
         float[] rot = At(o, "RotateCamera");
         Assert.InRange(System.MathF.Sqrt(rot[6] * rot[6] + rot[8] * rot[8]), 9.9f, 10.1f);

@@ -38,7 +38,7 @@ namespace Scenes
                 line = line.Trim();
                 if (line == "" || line.StartsWith("#")) continue;
                 try { Execute(line); }
-                catch (Exception e) when (e is ArgumentException || e is FormatException || e is InvalidCastException || e is OverflowException)
+                catch (Exception e) when (e is ArgumentException || e is FormatException || e is InvalidCastException || e is OverflowException || e is IndexOutOfRangeException)
                 {
                     Console.WriteLine("error: " + e.Message);
                 }
