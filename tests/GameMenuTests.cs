@@ -8,24 +8,26 @@ using static SceneRun;
 public class GameMenuTests
 {
     [Fact]
-    public void UpgradePopupShowsTheNextCostAndUpgradeSpendsRaisesAndTints()
+    public void UpgradePopupShowsTheNextCostUpgradeSpendsRaisesAndTintsAndTheNextItemOpensAfterClosing()
     {
-        string o = Game("send UpgradeMagnet OnClick; frames 1; show; show UpgradeTexture; send UpgradePopup Upgrade; frames 1; show; show Level2; show Level3; "
-            + "send UpgradePopup Upgrade; send UpgradePopup Upgrade; frames 1; send UpgradePopup OnDisable; send UpgradePopup OnEnable; show; prefs",
+        string o = Game("send Shop Toggle; send UpgradeMagnet OnClick; frames 1; show; show UpgradeTexture; send UpgradePopup Upgrade; frames 1; show; show Level2; show Level3; "
+            + "send UpgradePopup Upgrade; send UpgradePopup Upgrade; frames 1; send UpgradePopup Toggle; send UpgradeMagnet OnClick; frames 1; show; prefs; "
+            + "send UpgradePopup Toggle; send Shop Toggle; send UpgradeInvisible OnClick; frames 1; show; show UpgradeTexture; show Shop",
             ("coins", 20000));
-        Assert.Equal(new[] { "2000", "4000", "N/A" }, Label(o, "CostLabel").Distinct().ToArray());
-        Assert.Equal("Draws coins in", Label(o, "DescriptionLabel")[0]);
-        Assert.Equal("MagnetPicture", Last(o, "mainTexture"));
+        Assert.Equal(new[] { "2000", "4000", "N/A", "1500" }, Label(o, "CostLabel").Distinct().ToArray());
+        Assert.Equal(new[] { "Draws coins in", "Flies through buildings" }, Label(o, "DescriptionLabel").Distinct().ToArray());
+        Assert.Equal(new[] { "MagnetPicture", "InvisiblePicture" }, Values(o, "mainTexture"));
         Assert.Equal(new[] { "RGBA(0.000, 1.000, 0.000, 1.000)", "RGBA(0.500, 0.500, 0.500, 1.000)" }, Values(o, "color").Skip(1).Take(2).ToArray());
         Assert.Equal("4", Last(o, "MagnetLevel"));
         Assert.Equal("6000", Last(o, "coins"));
         Assert.Equal("6000", Label(o, "CoinDisplay").Last());
+        Assert.Contains("Shop (inactive)", o);
     }
 
     [Fact]
     public void RevivesAreBoughtAndShown()
     {
-        string o = Game("send BuyRevives buyRevivess; send BuyRevives buyRevivess; frames 1; send ReviveCountDisplay OnEnable; show; prefs", ("coins", 1200), ("ReviveCount", 1));
+        string o = Game("send Shop Toggle; send BuyRevives buyRevivess; send BuyRevives buyRevivess; frames 1; send ReviveCountDisplay OnEnable; show; prefs", ("coins", 1200), ("ReviveCount", 1));
         Assert.Equal("3", Last(o, "ReviveCount"));
         Assert.Equal("200", Last(o, "coins"));
         Assert.Equal("3", Label(o, "ReviveCountLabel").Last());

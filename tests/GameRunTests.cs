@@ -6,20 +6,22 @@ using static SceneRun;
 public class GameRunTests
 {
     [Fact]
-    public void MenuAtStartWritesLevelDefaultsAndRestoresTheSavedChoices()
+    public void MenuAtStartWritesLevelDefaultsRestoresTheSavedChoicesAndWaits()
     {
-        string o = Game("show GameControll; show PortraitBtnBg; show JoystickBtnBg; show Menu; show HUD; prefs",
+        string o = Game("show GameControll; show PortraitBtnBg; show JoystickBtnBg; frames 600; show Player; show Main Camera; show GameOverMenu; prefs",
             ("Powerup", 2), ("Ability", 1), ("Joystick", 1), ("ScreenOrientation", 1), ("SlowmoLevel", 3));
         Assert.Equal("XRAY", Last(o, "selectedPowerup"));
         Assert.Equal("COIN_VALUE", Last(o, "selectedAbility"));
         Assert.Equal("True", Last(o, "joystick"));
         Assert.Contains("PortraitBtnBg (active, parent inactive)", o);
         Assert.Contains("JoystickBtnBg (active, parent inactive)", o);
-        Assert.Contains("Menu (active)", o);
-        Assert.Contains("HUD (inactive)", o);
+        Assert.Contains("Player (inactive) position (0.0, 303.8, 0.0)", o);
+        Assert.Contains("Main Camera (active) position (0.0, 329.0, -135.0) rotation (24.0, 0.0, 0.0)", o);
+        Assert.Contains("GameOverMenu (inactive)", o);
+        Assert.Null(Last(o, "coins"));
+        Assert.Null(Last(o, "Player High Score"));
         Assert.Equal("3", Last(o, "SlowmoLevel"));
         Assert.Equal("1", Last(o, "MagnetLevel"));
-        Assert.Equal("112.5", Last(o, "handling"));
     }
 
     [Fact]

@@ -15,8 +15,7 @@ namespace Scenes
         static void BuildMenuScreens(GameObject ui, GameObject menu)
         {
             Obj("Debug").AddComponent<ClearPlayerPrefs>();
-            BuildShop(menu);
-            BuildSelection(menu);
+            BuildSelection(menu, BuildShop(menu));
 
             GameObject tween = Obj("SettingsTween", gc.SettingsMenu);
             tween.AddComponent<UIPlayTween>();
@@ -27,9 +26,9 @@ namespace Scenes
             table.gameObject.AddComponent<TableUpdate>();
         }
 
-        static void BuildShop(GameObject menu)
+        static GameObject BuildShop(GameObject menu)
         {
-            GameObject shop = Obj("Shop", menu);
+            GameObject shop = Dropdown("Shop", gc.upgradeBtn, 500, 400);
             Label("CoinDisplay", menu).gameObject.AddComponent<CoinDisplay>();
             GetReviveCount revives = Label("ReviveCountDisplay", menu).gameObject.AddComponent<GetReviveCount>();
             revives.label = revives.GetComponent<UILabel>();
@@ -38,8 +37,14 @@ namespace Scenes
             buy.label = Label("ReviveCountLabel", shop);
             buy.label2 = Label("ReviveCountLabel2", shop);
 
-            GameObject popup = Obj("UpgradePopup", menu, active: false);
+            // The popup closes with its close button (ListToggle) or a tap outside it (DisableList).
+            GameObject popup = Obj("UpgradePopup", menu, 400, 240, active: false);
             UpgradePopup up = popup.AddComponent<UpgradePopup>();
+            popup.AddComponent<ListToggle>().toggleObjects = new GameObject[0];
+            popup.AddComponent<BoxCollider2D>().size = new Vector2(300, 300);
+            GameObject close = Obj("CloseUpgradeBtn", popup, 130, 130);
+            Box(close, 40, 40, 1);
+            popup.AddComponent<DisableList>().button = close;
             up.upgradeTexture = Obj("UpgradeTexture", popup).AddComponent<UITexture>();
             up.upgradeLabel = Label("UpgradeLabel", popup);
             up.costlabel = Label("CostLabel", popup);
@@ -78,16 +83,18 @@ namespace Scenes
                 ub.upgradePopup = up;
                 ub.dropDown = shop;
             }
+            return shop;
         }
 
-        static void BuildSelection(GameObject menu)
+        static void BuildSelection(GameObject menu, GameObject shop)
         {
             GameObject noPowerup = Obj("UnavailablePowerupPopup", menu, active: false);
             GameObject noAbility = Obj("UnavailableAbilityPopup", menu, active: false);
             GameObject supers = Dropdown("SupersDropdown", gc.supersDropdownBtn, 100, 400);
             GameObject abilities = Dropdown("AbilitiesDropdown", gc.abilitiesDropDownBtn, 300, 400);
-            supers.GetComponent<ListToggle>().toggleObjects = new[] { abilities };
-            abilities.GetComponent<ListToggle>().toggleObjects = new[] { supers };
+            supers.GetComponent<ListToggle>().toggleObjects = new[] { abilities, shop };
+            abilities.GetComponent<ListToggle>().toggleObjects = new[] { supers, shop };
+            shop.GetComponent<ListToggle>().toggleObjects = new[] { supers, abilities };
 
             for (int ab = 0; ab < 2; ab++)
             {

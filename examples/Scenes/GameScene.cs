@@ -53,7 +53,8 @@ namespace Scenes
 
         static Player BuildPlayer(Transform cam)
         {
-            GameObject p = Obj("Player", null, 0, 303.8f, 0);
+            // GameStuff[0]: hidden at the menu, first shown (Awake, OnEnable, Start) by PlayGame.
+            GameObject p = Obj("Player", null, 0, 303.8f, 0, active: false);
             Rigidbody rb = p.AddComponent<Rigidbody>();
             rb.mass = 0.3f;
             rb.drag = 2f;
@@ -163,15 +164,16 @@ namespace Scenes
             slider.onChange.Add(new EventDelegate(remember, "UpdateValue"));
             slider.onChange.Add(new EventDelegate(player.accelControll, "updateSensitivity"));
 
-            GameObject hud = Obj("HUD", ui);
+            GameObject gameUI = Obj("GameUI", ui);
+            GameObject hud = Obj("HUD", gameUI);
             player.distanceLabel = Label("DistanceLabel", hud, "Distance: 0.0");
             gc.CoinsPicupLabel = Label("CoinsPickupLabel", hud, "Coins: 0");
             gc.ComboLabel = Label("ComboLabel", hud, "Combo: 0");
             gc.damageBar = Obj("DamageBar", hud).AddComponent<UIProgressBar>();
-            GameObject buttons = Obj("GameButtons", ui);
+            GameObject buttons = Obj("GameButtons", gameUI);
             Obj("PauseButton", buttons);
             player.boostButton = Obj("BoostButton", buttons);
-            gc.GameStuff = new[] { hud, buttons };
+            gc.GameStuff = new[] { player.gameObject, gameUI };
             gc.PauseStuff = new[] { Obj("PauseMenu", ui) };
 
             GameObject dead = Obj("GameOverMenu", ui);
