@@ -29,14 +29,14 @@ public class AddonsTests
     [Fact]
     public void ApiDemoWindowSetsTheJoysticksAndTogglesTheTouchManager()
     {
-        string o = Addons("set StaticJoystick Joystick.sensitivity 20; gui Switch API Window; frames 1; frames 1; show StaticJoystick; "
-            + "gui Touchpad; frames 1; show; gui Switch Touch Zones; frames 1; show DynamicJoystick; show TouchpadJoystick; "
+        string o = Addons("gui Switch API Window; frames 1; gui Offset X -20; frames 1; mouse 240 120 down; frames 1; mouse 272 120 move; frames 1; "
+            + "show StaticInfo; mouse 272 120 up; frames 1; gui Touchpad; frames 1; show; gui Switch Touch Zones; frames 1; show DynamicJoystick; show TouchpadJoystick; "
             + "gui Enable/Disable Touch Manager; frames 1; show TouchManager; show StaticJoystick");
-        Assert.Equal("10", Values(o, "sensitivity")[0]);
+        Assert.StartsWith("\"Static: \\nHorizontal: 0.50", Values(o, "text")[0]);
         Assert.Contains("gui: Toolbar [Static|Dynamic|Touchpad] = Touchpad", o);
         Assert.Contains("gui: Label \"TouchZone Width\"", o);
         Assert.DoesNotContain("gui: Label \"Border Size\"", o.Substring(o.IndexOf("= Touchpad")));
-        Assert.Equal(new[] { "True", "True" }, Values(o, "ShowTouchZone").Skip(1).Take(2).ToArray());
+        Assert.Equal(new[] { "True", "True" }, Values(o, "ShowTouchZone").Take(2).ToArray());
         Assert.Contains("TouchManager: enabled=False", o);
     }
 

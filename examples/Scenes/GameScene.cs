@@ -70,7 +70,12 @@ namespace Scenes
             player.InvisibleMaterial = Mat("InvisibleMaterial");
             player.zMan = accel.zMan = model.AddComponent<Animator>();
 
-            AudioSource Sound(string name) => Obj(name, p).AddComponent<AudioSource>();
+            AudioSource Sound(string name)
+            {
+                AudioSource sound = Obj(name, p).AddComponent<AudioSource>();
+                sound.playOnAwake = false;
+                return sound;
+            }
             player.crashSound = Sound("CrashSound");
             player.pickup = Sound("PickupSound");
             player.sonic = Sound("SonicSound");

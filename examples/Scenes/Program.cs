@@ -53,7 +53,11 @@ namespace Scenes
             {
                 case "frames":
                     int n = int.Parse(w[1], CultureInfo.InvariantCulture);
-                    for (int i = 0; i < n && !Application.quitRequested; i++) Engine.Frame();
+                    for (int i = 0; i < n && !Application.quitRequested; i++)
+                    {
+                        Engine.Frame();
+                        if (GUI.missedClick != null) Console.WriteLine("error: no gui control took \"" + GUI.missedClick + "\"");
+                    }
                     break;
                 case "key" when w.Length == 3 && (w[2] == "down" || w[2] == "up"):
                     Input.SetKey(w[1], w[2] == "down");
@@ -65,11 +69,16 @@ namespace Scenes
                     break;
                 case "send" when w.Length >= 3:
                     // As an NGUI event delegate does: the method is called even on an inactive object.
-                    foreach (MonoBehaviour mb in Find(w[1]).GetComponents<MonoBehaviour>())
-                        Engine.Message(mb, w[2]);
+                    GameObject target = FindLeading(w, 1, out int m);
+                    MonoBehaviour[] scripts = target.GetComponents<MonoBehaviour>();
+                    if (!scripts.Any(mb => Engine.Method(mb.GetType(), w[m]) != null))
+                        throw new ArgumentException("SendMessage " + w[m] + " has no receiver on " + target.name);
+                    foreach (MonoBehaviour mb in scripts)
+                        Engine.Message(mb, w[m]);
                     break;
                 case "set" when w.Length >= 4:
-                    Set(Find(w[1]), w[2], rest(3));
+                    GameObject edited = FindLeading(w, 2, out int k);
+                    Set(edited, w[k], rest(k + 1));
                     break;
                 case "gui" when w.Length >= 2:
                     GUI.Click(rest(1));
@@ -95,6 +104,15 @@ namespace Scenes
         static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
         static GameObject Find(string name) => Engine.Find(name) ?? throw new ArgumentException("no object named " + name);
+
+        /// <summary>The object named by the longest run of words from w[1] on that leaves at least
+        /// `after` words; next is the index of the word after the name.</summary>
+        static GameObject FindLeading(string[] w, int after, out int next)
+        {
+            for (next = w.Length - after; next > 1; next--)
+                if (Engine.Find(string.Join(" ", w, 1, next - 1)) is GameObject g) return g;
+            throw new ArgumentException("no object named " + string.Join(" ", w, 1, w.Length - 1 - after));
+        }
 
         /// <summary>What an inspector edit or a slider drag does: COMPONENT.MEMBER set to VALUE.</summary>
         static void Set(GameObject go, string path, string value)

@@ -79,8 +79,10 @@ namespace UniversalMobileJoystick {
         }
 
         //=================================================
-        // Does a touch at this screen point start on this joystick?
+        // Does a touch at this screen point start on this joystick? Placed first, so a changed
+        // offset, size or touch zone counts at once.
         public bool CheckPosition(Vector2 position) {
+            CalculationSizeAndPosition();
             if (JoystickMode == JoystickModes.Static) {
                 return Vector3.Distance(position, defaultCenter) <= borderRadius;
             }

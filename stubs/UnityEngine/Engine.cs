@@ -115,7 +115,7 @@ namespace UnityEngine
             Message(mb, "OnDisable");
         }
 
-        static MethodInfo Method(Type type, string name)
+        public static MethodInfo Method(Type type, string name)
         {
             if (methods.TryGetValue((type, name), out MethodInfo m)) return m;
             for (Type t = type; m == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)

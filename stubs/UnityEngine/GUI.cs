@@ -1,7 +1,9 @@
 // Stand-in for Unity's immediate-mode GUI (GUI, GUILayout, GUIStyle, GUISkin). Nothing is drawn:
 // each control is recorded with its text and value, a button or toolbar reports the click that
-// the caller asked for with GUI.Click, and a slider returns its value clamped to its range.
+// the caller asked for with GUI.Click, and a slider returns the value a click "LABEL VALUE" drags
+// it to (LABEL being the label drawn right before it), clamped to its range.
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 
@@ -35,13 +37,17 @@ namespace UnityEngine
 
     public static class GUI
     {
-        static string pendingClick, activeClick;
+        static string pendingClick, activeClick, lastLabel;
+        static bool taken;
         static List<string> drawing = new List<string>();
 
         public static GUISkin skin = new GUISkin();
 
         /// <summary>The controls drawn by the last frame's OnGUI, each with its text and value.</summary>
         public static IReadOnlyList<string> lastControls { get; private set; } = new List<string>();
+
+        /// <summary>The click of the last frame that no control took, or null.</summary>
+        public static string missedClick => taken ? null : activeClick;
 
         /// <summary>Clicks the control with this text on the next frame.</summary>
         public static void Click(string text) => pendingClick = Plain(text);
@@ -60,13 +66,27 @@ namespace UnityEngine
         {
             activeClick = pendingClick;
             pendingClick = null;
+            taken = false;
             drawing = new List<string>();
             lastControls = drawing;
         }
 
-        internal static void Record(string control) => drawing.Add(control);
+        internal static void Record(string control, string label = null)
+        {
+            drawing.Add(control);
+            lastLabel = label;
+        }
 
-        internal static bool Clicked(string text) => activeClick != null && Plain(text) == activeClick;
+        internal static bool Clicked(string text) => activeClick != null && Plain(text) == activeClick && (taken = true);
+
+        /// <summary>The value of a click "LABEL VALUE" for the slider drawn right after that label.</summary>
+        internal static bool Dragged(out float value)
+        {
+            value = 0;
+            string prefix = Plain(lastLabel) + " ";
+            return activeClick != null && lastLabel != null && activeClick.StartsWith(prefix)
+                && float.TryParse(activeClick.Substring(prefix.Length), NumberStyles.Float, CultureInfo.InvariantCulture, out value) && (taken = true);
+        }
 
         public static bool Button(Rect position, string text)
         {
@@ -90,7 +110,7 @@ namespace UnityEngine
         public static void EndHorizontal() { }
         public static void Space(float pixels) { }
 
-        public static void Label(string text, params GUILayoutOption[] options) => GUI.Record("Label \"" + text + "\"");
+        public static void Label(string text, params GUILayoutOption[] options) => GUI.Record("Label \"" + text + "\"", text);
         public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) => Label(text, options);
 
         public static bool Button(string text, params GUILayoutOption[] options) => GUI.Button(new Rect(), text);
@@ -105,6 +125,7 @@ namespace UnityEngine
 
         public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options)
         {
+            if (GUI.Dragged(out float to)) value = to;
             value = Mathf.Clamp(value, leftValue, rightValue);
             GUI.Record(string.Format("Slider {0:F2} ({1}..{2})", value, leftValue, rightValue));
             return value;
