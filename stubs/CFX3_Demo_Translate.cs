@@ -3,8 +3,8 @@ using UnityEngine;
 
 public class CFX3_Demo_Translate : MonoBehaviour
 {
-    public float speed = 30f;
-    public Vector3 direction = Vector3.forward;
+    readonly float speed = 30f;
+    readonly Vector3 direction = Vector3.forward;
 
     void Update()
     {

@@ -1,14 +1,11 @@
 // Stand-in for Mesh Baker (MB3_MeshBaker, MB3_TextureBaker, MB2_TextureBakeResults): no atlas or
-// mesh is built. The texture baker keeps the objects to combine and records their materials in
-// the results; after Apply the mesh baker's combined objects have their own renderers off.
+// mesh is built. The texture baker keeps the objects to combine; after Apply the mesh baker's
+// combined objects have their own renderers off.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-public class MB2_TextureBakeResults : ScriptableObject
-{
-    public Material[] materials = new Material[0];
-}
+public class MB2_TextureBakeResults : ScriptableObject { }
 
 public class MB3_TextureBaker : MonoBehaviour
 {
@@ -18,18 +15,14 @@ public class MB3_TextureBaker : MonoBehaviour
 
     public List<GameObject> GetObjectsToCombine() => objsToMesh;
 
-    /// <summary>Records the combined objects' materials in the results.</summary>
-    public void CreateAtlases()
-    {
-        textureBakeResults.materials = objsToMesh.Where(o => o && o.renderer != null)
-            .SelectMany(o => o.renderer.materials).Where(m => m).Distinct().ToArray();
-    }
+    /// <summary>No atlas is made: nothing is drawn here.</summary>
+    public void CreateAtlases() { }
 }
 
 public class MB3_MeshBaker : MonoBehaviour
 {
     public MB2_TextureBakeResults textureBakeResults;
-    public List<GameObject> combinedObjects = new List<GameObject>();
+    readonly List<GameObject> combinedObjects = new List<GameObject>();
 
     public void ClearMesh() => combinedObjects.Clear();
 

@@ -8,16 +8,15 @@ using UnityEngine;
 /// <summary>A method on a script, called when a widget's value changes (NGUI's onChange).</summary>
 public class EventDelegate
 {
-    public MonoBehaviour target;
-    public string methodName;
+    readonly MonoBehaviour target;
+    readonly string methodName;
     public EventDelegate(MonoBehaviour target, string methodName) { this.target = target; this.methodName = methodName; }
-    public void Execute() { if (target) Engine.Message(target, methodName); }
+    internal void Execute() { if (target) Engine.Message(target, methodName); }
 }
 
 public class UIWidget : MonoBehaviour
 {
     public Color color = Color.white;
-    public int width = 100;
     public int height = 20;
 }
 
@@ -28,7 +27,6 @@ public class UILabel : UIWidget
 
 public class UISprite : UIWidget
 {
-    public string spriteName = "";
     public float fillAmount = 1f;
 }
 
@@ -37,10 +35,7 @@ public class UITexture : UIWidget
     public Texture mainTexture;
 }
 
-public class UIButton : MonoBehaviour
-{
-    public bool isEnabled { get => enabled; set => enabled = value; }
-}
+public class UIButton : MonoBehaviour { }
 
 public class UIProgressBar : UIWidget
 {
@@ -87,7 +82,6 @@ public class UITable : UIWidget
 
 public class UIPlayTween : MonoBehaviour
 {
-    public GameObject tweenTarget;
     public bool resetIfDisabled;
 }
 

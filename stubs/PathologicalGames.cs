@@ -20,8 +20,6 @@ namespace PathologicalGames
         public SpawnPool this[string poolName] =>
             pools.TryGetValue(poolName, out SpawnPool p) ? p : throw new KeyNotFoundException("A Pool with the name '" + poolName + "' not found.");
 
-        public bool ContainsKey(string poolName) => pools.ContainsKey(poolName);
-
         /// <summary>Makes an object holding a new pool of that name and registers it.</summary>
         public SpawnPool Create(string poolName)
         {
@@ -70,7 +68,7 @@ namespace PathologicalGames
         /// Reuses a despawned instance of the prefab or makes a new one, places and activates it,
         /// and sends it OnSpawned(pool).
         /// </summary>
-        public Transform Spawn(Transform prefab, Vector3 pos, Quaternion rot)
+        Transform Spawn(Transform prefab, Vector3 pos, Quaternion rot)
         {
             items.RemoveAll(i => !i.instance);
             Transform inst = items.FirstOrDefault(i => i.prefab == prefab && !i.instance.gameObject.activeSelf).instance;

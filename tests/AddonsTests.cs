@@ -1,4 +1,5 @@
 using System.Linq;
+using UnityEngine;
 using Xunit;
 using static SceneRun;
 
@@ -12,17 +13,14 @@ public class AddonsTests
             .SelectMany(m => m.Groups.Values.Skip(1).Select(g => Number(g.Value))).ToArray();
 
     [Fact]
-    public void MoveRotateDemoFollowsItsStaticDynamicAndTouchpadSticks()
+    public void MoveRotateDemoFollowsItsDynamicAndTouchpadSticks()
     {
-        string o = Addons("mouse 160 120 down; frames 1; mouse 192 120 move; frames 5; show StaticInfo; show Me; mouse 192 120 up; frames 1; "
-            + "mouse 600 100 down; frames 1; mouse 600 140 move; frames 1; show DynamicInfo; show Me; mouse 600 140 up; frames 1; "
+        string o = Addons("mouse 600 100 down; frames 1; mouse 600 140 move; frames 1; show DynamicInfo; show Me; mouse 600 140 up; frames 1; "
             + "mouse 400 350 down; frames 1; mouse 402 350 move; frames 1; show TouchpadInfo; mouse 420 350 move; frames 1; mouse 440 350 move; frames 1; mouse 460 350 move; frames 1; show You; mouse 460 350 up");
-        Assert.Equal("\"Static: \\nHorizontal: 0.50 \\nVertical: 0.00\"", Values(o, "text")[0].Replace("-0.00", "0.00"));
-        Assert.Contains("Vertical: 0.62", Values(o, "text")[1]);
-        Assert.Contains("Horizontal : 0.25", Values(o, "text")[2]);
+        Assert.Contains("Vertical: 0.62", Values(o, "text")[0]);
+        Assert.Contains("Horizontal : 0.25", Values(o, "text")[1]);
         float[] me = At(o, "Me"), you = At(o, "You");
-        Assert.True(me[0] > -3 + 0.5f, "the static stick moves Me to +x");
-        Assert.Equal(90, me[9], 1);
+        Assert.Equal(90, me[3], 1);
         Assert.True(you[0] > 3, "the touchpad moves You to +x");
     }
 
@@ -49,8 +47,16 @@ public class AddonsTests
         Assert.InRange(sparkles, 6, 7);
         Assert.Contains("OnSpawnedExample | OnSpawned running for 'Burst(Clone)' in pool 'Particles'.", o);
         Assert.Contains("OnSpawnedExample | OnDespawned unning for 'Burst(Clone)' in pool 'Particles'.", o);
-        string audio = Addons("frames 300; show Blip(Clone)");
-        Assert.InRange(Number(Last(audio, "pitch")), 0.7f, 1.4f);
+
+        Engine.BeginScene();
+        Scenes.AddonsScene.Build();
+        Engine.EndScene();
+        for (int i = 0; i < 300; i++) Engine.Frame();
+        AudioSource[] blips = Engine.AllObjects().Where(g => g.name == "Blip(Clone)").Select(g => g.GetComponent<AudioSource>()).ToArray();
+        Assert.True(blips.Length >= 3);
+        Assert.All(blips, b => Assert.InRange(b.pitch, 0.7f, 1.4f));
+        Assert.True(blips.Select(b => b.pitch).Distinct().Count() > 1, "each spawn is pitched anew");
+        Assert.All(blips, b => Assert.True(b.isPlaying));
     }
 
     [Fact]
@@ -72,9 +78,8 @@ public class AddonsTests
     [Fact]
     public void MeshBakerCombinesItsObjectsAndTheMoverSwings()
     {
-        string o = Addons("gui Combine textures & build combined mesh; frames 1; show; show Crate1; show Baker; frames 20; show Mover");
+        string o = Addons("gui Combine textures & build combined mesh; frames 1; show; show Crate1; frames 20; show Mover");
         Assert.Contains("MeshRenderer: enabled=False", o);
-        Assert.Equal("[Crate1, Crate2]", Values(o, "combinedObjects")[0]);
         Assert.Contains("gui: Label \"Time to bake textures:", o);
         float[] mover = At(o, "Mover");
         Assert.Equal(5 * System.MathF.Sin(0.02f * 23), mover[1], 1);

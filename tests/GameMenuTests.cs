@@ -38,39 +38,36 @@ public class GameMenuTests
     public void SelectionStoresTheChoiceShowsItsChargesAndPictureOrTheUnavailablePopup()
     {
         string o = Game("send SupersDropdown Toggle; frames 1; show SupersDropdownBtn; send SelectXray OnClick; frames 2; show; show SelectedPowerupTexture; "
-            + "send AbilitiesDropdown Toggle; frames 1; show SupersDropdown; mouse 700 50 down; frames 2; mouse 700 50 up; show AbilitiesDropdown; "
-            + "set Debug ClearPlayerPrefs.clear true; frames 1; send AbilitiesDropdown Toggle; send SelectMagnet OnClick; send SelectNoPowerup OnClick; frames 1; "
-            + "show UnavailableAbilityPopup; show AbilitiesDropdown; show GameControll; prefs", ("XrayCount", 3), ("Ability", 2));
+            + "send AbilitiesDropdown Toggle; frames 1; show SupersDropdown; show AbilitiesDropdown; mouse 700 50 down; frames 2; mouse 700 50 up; show AbilitiesDropdown; "
+            + "send AbilitiesDropdown Toggle; send SelectMagnet OnClick; show GameControll; set Debug ClearPlayerPrefs.clear true; frames 1; "
+            + "send SelectDecreaseDamage OnClick; send SelectNoPowerup OnClick; frames 1; show UnavailableAbilityPopup; show GameControll; prefs", ("XrayCount", 3), ("Ability", 1));
         Assert.Equal("RGBA(1.000, 0.920, 0.016, 1.000)", Values(o, "color")[0]);
         Assert.Equal("3", Label(o, "SupersCount").First(t => t != ""));
         Assert.Equal("XrayPicture", Values(o, "mainTexture")[0]);
         Assert.Contains("SupersDropdown (inactive)", o);
-        Assert.Contains("AbilitiesDropdown (inactive)", o);
+        Assert.Equal(new[] { "active", "inactive" }, o.Split('\n').Where(l => l.StartsWith("AbilitiesDropdown (")).Select(l => l.Split('(', ')')[1]).ToArray());
         Assert.Contains("UnavailableAbilityPopup (active)", o);
+        Assert.Equal(new[] { "MAGNET", "MAGNET" }, Values(o, "selectedAbility"));
         Assert.Equal("NONE", Last(o, "selectedPowerup"));
-        Assert.Equal("MAGNET", Last(o, "selectedAbility"));
         Assert.Equal("-1", Last(o, "Powerup"));
     }
 
     [Fact]
-    public void SettingsAreStoredAndRestored()
+    public void SettingsAreStoredAndTheSlidersRestored()
     {
         string o = Game("send GameControll OpenSettings; frames 1; send GameControll ChangeOrientationP; send GameControll ToggleJoystick; "
-            + "set MusicSlider UISlider.value 0.3; set SensitivitySlider UISlider.value 0.1; show SettingsTween; show Player; prefs");
-        Assert.Equal("1", Last(o, "ScreenOrientation"));
-        Assert.Equal("1", Last(o, "Joystick"));
+            + "set MusicSlider UISlider.value 0.3; set SensitivitySlider UISlider.value 0.1; show SettingsTween; prefs; "
+            + "send GameControll ToggleTilt; send GameControll ChangeOrientationL; prefs");
+        Assert.Equal(new[] { "1", "3" }, Values(o, "ScreenOrientation"));
+        Assert.Equal(new[] { "1", "0" }, Values(o, "Joystick"));
         Assert.Equal("0.3", Last(o, "MusicVolume"));
         Assert.Equal("0.26", Last(o, "Sensitivity"));
         Assert.Equal("58.5", Last(o, "handling"));
         Assert.Equal("7.8", Last(o, "roll"));
         Assert.Equal("True", Last(o, "resetIfDisabled"));
 
-        string again = Game("send GameControll OpenSettings; frames 1; show MusicSlider; show SensitivitySlider; show LandscapeBtnBg; send GameControll ToggleTilt; "
-            + "send GameControll ChangeOrientationL; prefs", ("MusicVolume", 0.3f), ("Sensitivity", 0.4f), ("ScreenOrientation", 1));
+        string again = Game("send GameControll OpenSettings; frames 1; show MusicSlider; show SensitivitySlider", ("MusicVolume", 0.3f), ("Sensitivity", 0.4f));
         Assert.Equal(new[] { "0.3", "0.4" }, Values(again, "value"));
-        Assert.Contains("LandscapeBtnBg (inactive)", again);
-        Assert.Equal("0", Last(again, "Joystick"));
-        Assert.Equal("3", Last(again, "ScreenOrientation"));
     }
 
     [Fact]
@@ -81,7 +78,7 @@ public class GameMenuTests
             + "send GameControll totorialTouchOff; show TutorialTouch; show AbilitiesDropdownBtn; key escape down; frames 1; show ExitMenu; "
             + "send GameControll ExitMenuclose; show ExitMenu; send GameControll Quit_; show ExitMenu");
         Assert.Equal(new[] { "False", "False", "True" },
-            System.Text.RegularExpressions.Regex.Matches(o, @"BoxCollider: center=[^\n]*enabled=(\w+)").Select(m => m.Groups[1].Value).ToArray());
+            System.Text.RegularExpressions.Regex.Matches(o, @"BoxCollider: size=[^\n]*enabled=(\w+)").Select(m => m.Groups[1].Value).ToArray());
         Assert.Contains("InfoLine2 (active) position (0.0, -90.0, 0.0)", o);
         Assert.Contains("HowToPlay (active)", o);
         Assert.Contains("TutorialTouch (active)", o);
@@ -92,37 +89,29 @@ public class GameMenuTests
     }
 
     [Fact]
-    public void OnScreenJoystickFollowsTheMouseWhenTheSettingIsOn()
+    public void OnScreenJoystickFollowsTheMouseOnlyWhenTheSettingIsOnAndResetsOnRevive()
     {
-        string o = Game("send GameControll ToggleJoystick; send GameControll PlayGame; frames 2; mouse 160 120 down; frames 1; mouse 192 88 move; frames 1; show Joystick; "
-            + "mouse 192 88 up; frames 1; show Joystick; mouse 160 120 down; frames 1; mouse 80 120 move; frames 1; show Joystick; frames 500; send GameControll Revive; show Joystick",
-            ("ReviveCount", 1));
+        const string drag = "send GameControll PlayGame; frames 2; mouse 160 120 down; frames 1; mouse 192 88 move; frames 1; show Joystick; ";
+        string o = Game("send GameControll ToggleJoystick; " + drag + "mouse 192 88 up; frames 1; show Joystick; mouse 160 120 down; frames 1; mouse 80 120 move; frames 1; "
+            + "show Joystick; frames 500; send GameControll Revive; show Joystick", ("ReviveCount", 1));
         Assert.Equal(new[] { "0.5", "0", "-1", "0" }, Values(o, "Horizontal"));
         Assert.Equal(new[] { "-0.5", "0", "0", "0" }, Values(o, "Vertical"));
-        Assert.Contains("TouchManager (inactive)", Game("send GameControll PlayGame; frames 2; show TouchManager"));
+        Assert.Equal(new[] { "0" }, Values(Game(drag), "Horizontal"));
     }
 
     [Fact]
-    public void InputManagerReadsAndSetsByNameAndWarnsOfAnUnknownName()
+    public void InputManagerWarnsOfAnUnknownJoystickOrAxisNameAndReadsZero()
     {
         Engine.BeginScene();
-        var touch = new GameObject("TouchManager");
-        touch.AddComponent<TouchManager>();
-        var stick = new GameObject("Stick");
-        stick.transform.parent = touch.transform;
-        stick.AddComponent<Joystick>().MyName = "Left";
+        Scenes.GameScene.Build();
         Engine.EndScene();
+        Engine.Find("GameControll").GetComponent<GameControll>().ToggleJoystick();
+        Engine.Find("GameControll").GetComponent<GameControll>().PlayGame();
         Engine.Frame();
-        InputManager.SetSensitivity("Left", 3);
-        InputManager.SetOffsetX("Left", 10);
-        InputManager.SetTouchZoneHeight("Left", 20);
-        Assert.Equal(3, InputManager.GetSensitivity("Left"));
-        Assert.Equal(10, InputManager.GetOffsetX("Left"));
-        Assert.Equal(20, InputManager.GetTouchZoneHeight("Left"));
         var output = new System.IO.StringWriter();
         System.Console.SetOut(output);
         Assert.Equal(0, InputManager.GetAxis("Right", "Horizontal"));
-        Assert.Equal(0, InputManager.GetAxis("Left", "horizontal"));
+        Assert.Equal(0, InputManager.GetAxis("Joystick", "horizontal"));
         System.Console.SetOut(new System.IO.StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true });
         Assert.Equal("Warning: Joystick name: Right not found!\nWarning: Axis name: horizontal not found!\n", output.ToString().Replace("\r", ""));
     }

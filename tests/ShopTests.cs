@@ -1,5 +1,5 @@
-using UnityEngine;
 using Xunit;
+using static SceneRun;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -8,28 +8,9 @@ public class ShopTests
     [Fact]
     public void ClickBuysAChargeOnlyWhenUnlockedAndCovered()
     {
-        Engine.Reset();
-        PlayerPrefs.DeleteAll();
-        var button = new GameObject("BuySlowmo");
-        BuyPowerup buy = button.AddComponent<BuyPowerup>();
-        buy.powerup = SelectedPowerup.SLOWMO;
-        buy.ability = SelectedAbility.NONE;
-        buy.cost = 120;
-
-        PlayerPrefs.SetInt("coins", 500);
-        button.SendMessage("OnClick");
-        Assert.False(PlayerPrefs.HasKey("SlowmoCount"));
-        Assert.Equal(500, PlayerPrefs.GetInt("coins"));
-
-        PlayerPrefs.SetInt("SlowmoLevel", 1);
-        button.SendMessage("OnClick");
-        button.SendMessage("OnClick");
-        Assert.Equal(2, PlayerPrefs.GetInt("SlowmoCount"));
-        Assert.Equal(260, PlayerPrefs.GetInt("coins"));
-
-        PlayerPrefs.SetInt("coins", 100);
-        button.SendMessage("OnClick");
-        Assert.Equal(2, PlayerPrefs.GetInt("SlowmoCount"));
-        Assert.Equal(100, PlayerPrefs.GetInt("coins"));
+        string o = Game("send Shop Toggle; send BuySlowmo OnClick; send BuySlowmo OnClick; send BuySlowmo OnClick; prefs; "
+            + "set Debug ClearPlayerPrefs.clear true; frames 1; set Debug ClearPlayerPrefs.resetCoins true; frames 1; send BuySlowmo OnClick; prefs", ("coins", 250));
+        Assert.Equal(new[] { "2" }, Values(o, "SlowmoCount"));
+        Assert.Equal(new[] { "50", "10000" }, Values(o, "coins"));
     }
 }

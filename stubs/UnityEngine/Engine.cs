@@ -19,10 +19,10 @@ namespace UnityEngine
         static int quiet;
 
         /// <summary>Frames run so far.</summary>
-        public static int frameCount { get; private set; }
+        internal static int frameCount { get; private set; }
 
         /// <summary>Empties the scene and the engine's clocks and input, as a new start does.</summary>
-        public static void Reset()
+        internal static void Reset()
         {
             objects.Clear();
             coroutines.Clear();
@@ -125,7 +125,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a method by name, private ones too; null when the script has none.</summary>
-        public static object Call(Component target, string name, object arg = null)
+        internal static object Call(Component target, string name, object arg = null)
         {
             MethodInfo m = Method(target.GetType(), name);
             if (m == null) return null;
@@ -260,7 +260,6 @@ namespace UnityEngine
             go.transform.SetParent(parent, false);
             go.transform.localPosition = src.transform.localPosition;
             go.transform.localRotation = src.transform.localRotation;
-            go.transform.localScale = src.transform.localScale;
             foreach (Component c in src.components)
             {
                 if (c is Transform || c.destroyed) continue;

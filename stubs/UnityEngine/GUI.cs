@@ -9,19 +9,17 @@ using System.Text.RegularExpressions;
 
 namespace UnityEngine
 {
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { UpperLeft, UpperCenter }
 
     public class GUIStyleState
     {
-        public Color textColor = Color.black;
+        public Color textColor = new Color(0, 0, 0);
     }
 
     public class GUIStyle
     {
-        public string name = "";
         public bool richText;
         public TextAnchor alignment;
-        public int fontSize;
         public GUIStyleState normal = new GUIStyleState();
     }
 
@@ -30,7 +28,7 @@ namespace UnityEngine
         readonly Dictionary<string, GUIStyle> styles = new Dictionary<string, GUIStyle>();
         /// <summary>The same style object each time, so what is set on it stays.</summary>
         public GUIStyle GetStyle(string name) =>
-            styles.TryGetValue(name, out GUIStyle s) ? s : styles[name] = new GUIStyle { name = name };
+            styles.TryGetValue(name, out GUIStyle s) ? s : styles[name] = new GUIStyle();
     }
 
     public sealed class GUILayoutOption { }
@@ -104,7 +102,6 @@ namespace UnityEngine
         public static void BeginArea(Rect r) { }
         public static void EndArea() { }
         public static void BeginVertical(string style, params GUILayoutOption[] options) { }
-        public static void BeginVertical(params GUILayoutOption[] options) { }
         public static void EndVertical() { }
         public static void BeginHorizontal(params GUILayoutOption[] options) { }
         public static void EndHorizontal() { }

@@ -9,7 +9,6 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum HideFlags { None = 0, HideAndDontSave = 61 }
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     public class Object
     {
@@ -33,7 +32,6 @@ namespace UnityEngine
 
         internal Object ShallowCopy() => (Object)MemberwiseClone();
 
-        public static Object Instantiate(Object original) => Engine.Clone(original, null, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
             Engine.Clone(original, position, rotation);
 
@@ -61,7 +59,6 @@ namespace UnityEngine
 
         public Transform transform { get; }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -84,7 +81,7 @@ namespace UnityEngine
                 if (subtree[i].activeInHierarchy != before[i]) Engine.ActiveChanged(subtree[i], !before[i]);
         }
 
-        public Component AddComponent(Type type)
+        internal Component AddComponent(Type type)
         {
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
                 if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
@@ -106,7 +103,7 @@ namespace UnityEngine
                 .SelectMany(t => t.gameObject.components).Where(c => c is T && !c.destroyed).Cast<T>().ToArray();
 
         /// <summary>Calls the named method on every script of this object, as Unity does (one that returns IEnumerator runs as a coroutine).</summary>
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        internal void SendMessage(string methodName, object value = null)
         {
             if (!activeInHierarchy) return;
             foreach (MonoBehaviour mb in components.OfType<MonoBehaviour>().ToList())
@@ -114,12 +111,10 @@ namespace UnityEngine
         }
 
         public Collider collider => GetComponent<Collider>();
-        public Rigidbody rigidbody => GetComponent<Rigidbody>();
-        public Renderer renderer => GetComponent<Renderer>();
-        public Camera camera => GetComponent<Camera>();
-        public ParticleSystem particleSystem => GetComponent<ParticleSystem>();
-
-        public static GameObject Find(string name) => Engine.LiveObjects().FirstOrDefault(g => g.name == name);
+        internal Rigidbody rigidbody => GetComponent<Rigidbody>();
+        internal Renderer renderer => GetComponent<Renderer>();
+        internal Camera camera => GetComponent<Camera>();
+        internal ParticleSystem particleSystem => GetComponent<ParticleSystem>();
     }
 
     public class Component : Object
@@ -127,13 +122,10 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
-        public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
 
         public Collider collider => gameObject.collider;
         public Rigidbody rigidbody => gameObject.rigidbody;
@@ -153,14 +145,11 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
         Vector3 localPos;
         Quaternion localRot = Quaternion.identity;
-        Vector3 scale = Vector3.one;
 
         public Vector3 localPosition { get => localPos; set => localPos = value; }
         public Quaternion localRotation { get => localRot; set => localRot = value; }
-        public Vector3 localScale { get => scale; set => scale = value; }
         public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRot = Quaternion.Euler(value); }
 
-        public Vector3 lossyScale => parentTransform == null ? scale : Vector3.Scale(parentTransform.lossyScale, scale);
         public Vector3 position
         {
             get => parentTransform == null ? localPos : parentTransform.TransformPoint(localPos);
@@ -185,12 +174,8 @@ namespace UnityEngine
             if (worldPositionStays) { position = p; rotation = r; }
         }
 
-        public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
-        public Vector3 InverseTransformPoint(Vector3 p)
-        {
-            Vector3 s = lossyScale, l = Quaternion.Inverse(rotation) * (p - position);
-            return new Vector3(l.x / s.x, l.y / s.y, l.z / s.z);
-        }
+        internal Vector3 TransformPoint(Vector3 p) => position + rotation * p;
+        internal Vector3 InverseTransformPoint(Vector3 p) => Quaternion.Inverse(rotation) * (p - position);
 
         public void Rotate(Vector3 eulers) => localRot = localRot * Quaternion.Euler(eulers);
         public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
@@ -200,7 +185,7 @@ namespace UnityEngine
             position = point + q * (position - point);
             rotation = q * rotation;
         }
-        public void Translate(Vector3 d) => position += rotation * d;
+        internal void Translate(Vector3 d) => position += rotation * d;
 
         /// <summary>This transform and all below it, parents first.</summary>
         internal IEnumerable<Transform> Subtree()
@@ -256,7 +241,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0;
+        internal readonly Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
     }
     public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }

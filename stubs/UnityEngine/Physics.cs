@@ -21,7 +21,6 @@ namespace UnityEngine
         public Vector3 velocity;
         public float mass = 1f;
         public float drag;
-        public bool isKinematic;
         public RigidbodyConstraints constraints;
         Vector3 force;
 
@@ -36,7 +35,6 @@ namespace UnityEngine
 
         internal void Integrate(float dt)
         {
-            if (isKinematic) { force = Vector3.zero; return; }
             velocity += force / mass * dt;
             force = Vector3.zero;
             velocity *= Mathf.Clamp01(1 - drag * dt);
@@ -52,7 +50,7 @@ namespace UnityEngine
         public bool enabled = true;
         public bool isTrigger;
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
-        public Rigidbody attachedRigidbody
+        internal Rigidbody attachedRigidbody
         {
             get
             {
@@ -65,8 +63,7 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
-        public Vector3 size = Vector3.one;
+        public Vector3 size = new Vector3(1, 1, 1);
 
         /// <summary>The world-space box around the collider's eight corners.</summary>
         public override Bounds bounds
@@ -74,38 +71,32 @@ namespace UnityEngine
             get
             {
                 Vector3 h = size * 0.5f;
-                var b = new Bounds(transform.TransformPoint(center - h), Vector3.zero);
+                var b = new Bounds(transform.TransformPoint(h * -1), Vector3.zero);
                 for (int i = 1; i < 8; i++)
-                    b.Encapsulate(transform.TransformPoint(center + new Vector3((i & 1) != 0 ? h.x : -h.x, (i & 2) != 0 ? h.y : -h.y, (i & 4) != 0 ? h.z : -h.z)));
+                    b.Encapsulate(transform.TransformPoint(new Vector3((i & 1) != 0 ? h.x : -h.x, (i & 2) != 0 ? h.y : -h.y, (i & 4) != 0 ? h.z : -h.z)));
                 return b;
             }
         }
     }
 
-    public class Collider2D : Component
-    {
-        public bool enabled = true;
-    }
+    public class Collider2D : Component { }
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 offset;
         public Vector2 size = new Vector2(1, 1);
 
         public bool OverlapPoint(Vector2 point)
         {
-            Vector3 s = transform.lossyScale, c = transform.position + new Vector3(offset.x * s.x, offset.y * s.y, 0);
-            return Math.Abs(point.x - c.x) <= size.x * Math.Abs(s.x) / 2 && Math.Abs(point.y - c.y) <= size.y * Math.Abs(s.y) / 2;
+            Vector3 c = transform.position;
+            return Math.Abs(point.x - c.x) <= size.x / 2 && Math.Abs(point.y - c.y) <= size.y / 2;
         }
     }
 
     public class Collision
     {
-        public Collider collider { get; }
-        public Collision(Collider other) { collider = other; }
+        readonly Collider collider;
+        internal Collision(Collider other) { collider = other; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-        public Rigidbody rigidbody => collider.attachedRigidbody;
     }
 
     public static class Physics
@@ -118,7 +109,7 @@ namespace UnityEngine
             if (ignore) { ignoredLayers.Add((layer1, layer2)); ignoredLayers.Add((layer2, layer1)); }
             else { ignoredLayers.Remove((layer1, layer2)); ignoredLayers.Remove((layer2, layer1)); }
         }
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2) => ignoredLayers.Contains((layer1, layer2));
+        internal static bool GetIgnoreLayerCollision(int layer1, int layer2) => ignoredLayers.Contains((layer1, layer2));
 
         internal static void Reset()
         {

@@ -10,22 +10,17 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public class Texture : Object
-    {
-        public int width = 64, height = 64;
-    }
+    public class Texture : Object { }
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height) { }
     }
 
     public class RenderTexture : Texture
     {
         /// <summary>What the last Graphics.Blit into this texture was given.</summary>
-        public RenderTexture blitSource;
-        public Material blitMaterial;
-        public string blitValues;
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+        internal Material blitMaterial;
+        internal string blitValues;
     }
 
     public class Shader : Object
@@ -36,20 +31,19 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Shader shader;
         readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
-        public Material(Shader shader) { this.shader = shader; name = shader ? shader.name : "Material"; }
+        public Material(Shader shader) { name = shader ? shader.name : "Material"; }
 
         public void SetTexture(string n, Texture t) => values[n] = t;
-        public Texture GetTexture(string n) => values.TryGetValue(n, out object v) ? v as Texture : null;
         public void SetFloat(string n, float f) => values[n] = f;
-        public float GetFloat(string n) => values.TryGetValue(n, out object v) && v is float f ? f : 0;
-        public void SetVector(string n, Vector3 v) => values[n] = v;
+        internal void SetVector(string n, Vector3 v) => values[n] = v;
         public void SetTextureOffset(string n, Vector2 offset) => values[n + "_Offset"] = offset;
-        public Vector2 GetTextureOffset(string n) => values.TryGetValue(n + "_Offset", out object v) ? (Vector2)v : Vector2.zero;
-        public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-        public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
+        public Vector2 mainTextureOffset
+        {
+            get => values.TryGetValue("_MainTex_Offset", out object v) ? (Vector2)v : Vector2.zero;
+            set => SetTextureOffset("_MainTex", value);
+        }
 
         /// <summary>The values set on this material, as "name=value" pairs.</summary>
         public string Describe() => string.Join(", ", values.OrderBy(p => p.Key, StringComparer.Ordinal)
@@ -67,11 +61,9 @@ namespace UnityEngine
 
     public static class Graphics
     {
-        public static void Blit(RenderTexture source, RenderTexture dest) => Blit(source, dest, null);
         public static void Blit(RenderTexture source, RenderTexture dest, Material mat)
         {
             if (dest == null) return;
-            dest.blitSource = source;
             dest.blitMaterial = mat;
             dest.blitValues = mat?.Describe();
         }
@@ -82,16 +74,15 @@ namespace UnityEngine
         public Rect rect = new Rect(0, 0, 1, 1);
         public bool orthographic;
         public float orthographicSize = 5f;
-        public float fieldOfView = 60f;
-        public float depth;
+        internal float fieldOfView = 60f;
         /// <summary>What each image effect blitted in the last frame, in order: material and values.</summary>
         public string[] lastBlits = new string[0];
 
         public static Camera main =>
             Engine.LiveObjects().Where(g => g.tag == "MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
 
-        public float pixelWidth => rect.width * Screen.width;
-        public float pixelHeight => rect.height * Screen.height;
+        internal float pixelWidth => rect.width * Screen.width;
+        internal float pixelHeight => rect.height * Screen.height;
 
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
@@ -112,12 +103,12 @@ namespace UnityEngine
             foreach (Camera cam in Engine.LiveObjects().SelectMany(g => g.components).OfType<Camera>().Where(c => c.enabled).ToList())
             {
                 var blits = new List<string>();
-                var source = new RenderTexture(Screen.width, Screen.height, 24) { name = cam.name };
+                var source = new RenderTexture { name = cam.name };
                 foreach (MonoBehaviour effect in cam.gameObject.components.OfType<MonoBehaviour>().ToList())
                 {
                     MethodInfo m = OnRenderImage(effect.GetType());
                     if (m == null || !effect.enabled || !Engine.IsLive(effect)) continue;
-                    var dest = new RenderTexture(Screen.width, Screen.height, 24) { name = effect.GetType().Name };
+                    var dest = new RenderTexture { name = effect.GetType().Name };
                     try { m.Invoke(effect, new object[] { source, dest }); }
                     catch (TargetInvocationException e) { Debug.LogError(e.InnerException.GetType().Name + " in " + effect.GetType().Name + ".OnRenderImage: " + e.InnerException.Message); }
                     blits.Add(effect.GetType().Name + ": " + (dest.blitMaterial ? dest.blitMaterial.name + " {" + dest.blitValues + "}" : "none"));
@@ -136,10 +127,9 @@ namespace UnityEngine
         public float duration = 5f;
         public float startLifetime = 5f;
         public bool loop = true;
-        public bool playOnAwake = true;
         public float playbackSpeed = 1f;
         public bool enableEmission = true;
-        public float time;
+        float time;
         bool playing, stopped;
         float stoppedAt;
 
@@ -171,7 +161,7 @@ namespace UnityEngine
 
         internal override void EngineEnable(bool on)
         {
-            if (on && playOnAwake && !playing) Play(false);
+            if (on && !playing) Play(false);
             if (!on) playing = stopped = false;
         }
 
@@ -181,14 +171,9 @@ namespace UnityEngine
         }
     }
 
-    public class AudioClip : Object { }
-
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
-        public float volume = 1f;
         public float pitch = 1f;
-        public bool loop;
         public bool playOnAwake = true;
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
@@ -202,7 +187,6 @@ namespace UnityEngine
     {
         readonly Dictionary<string, int> ints = new Dictionary<string, int>();
         public void SetInteger(string n, int value) => ints[n] = value;
-        public int GetInteger(string n) => ints.TryGetValue(n, out int v) ? v : 0;
     }
 
     public class GUIText : Behaviour

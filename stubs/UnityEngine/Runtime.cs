@@ -17,7 +17,7 @@ namespace UnityEngine
         internal static bool inFixedStep;
 
         public static float timeScale = 1f;
-        public static float fixedDeltaTime = 0.02f;
+        internal static float fixedDeltaTime = 0.02f;
         public static float deltaTime => inFixedStep ? fixedDeltaTime : frameDelta;
         public static float smoothDeltaTime => deltaTime;
         public static float time => (float)scaledTime;
@@ -77,7 +77,7 @@ namespace UnityEngine
         public static Touch GetTouch(int index) => throw new ArgumentException("Index out of bounds.");
 
         /// <summary>Unity's key string for a KeyCode name or a key string ("UpArrow" and "up" give "up").</summary>
-        public static string KeyName(string name)
+        internal static string KeyName(string name)
         {
             if (!Enum.TryParse(name, true, out KeyCode code) || int.TryParse(name, out _)) return name.ToLowerInvariant();
             return KeyName(code);
@@ -148,19 +148,18 @@ namespace UnityEngine
         }
     }
 
-    public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
+    public enum ScreenOrientation { Portrait = 1, LandscapeLeft = 3 }
 
     public static class SleepTimeout
     {
         public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     public static class Screen
     {
         static ScreenOrientation current = ScreenOrientation.LandscapeLeft;
         public static int width = 800, height = 480;
-        public static int sleepTimeout = SleepTimeout.SystemSetting;
+        public static int sleepTimeout = -2; // the system's setting
 
         /// <summary>Turning between portrait and landscape swaps width and height, as a device does.</summary>
         public static ScreenOrientation orientation
@@ -168,7 +167,7 @@ namespace UnityEngine
             get => current;
             set
             {
-                bool portrait = value == ScreenOrientation.Portrait || value == ScreenOrientation.PortraitUpsideDown;
+                bool portrait = value == ScreenOrientation.Portrait;
                 if (portrait == width > height) (width, height) = (height, width);
                 current = value;
             }
@@ -192,7 +191,7 @@ namespace UnityEngine
     {
         static Dictionary<string, object> values;
 
-        public static string FilePath => Environment.GetEnvironmentVariable("PLAYERPREFS_FILE") is string p && p != "" ? p : "PlayerPrefs.txt";
+        static string FilePath => Environment.GetEnvironmentVariable("PLAYERPREFS_FILE") is string p && p != "" ? p : "PlayerPrefs.txt";
 
         static Dictionary<string, object> Values
         {
@@ -215,12 +214,9 @@ namespace UnityEngine
         public static bool HasKey(string key) => Values.ContainsKey(key);
         public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0) => Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         public static void SetInt(string key, int value) => Values[key] = value;
         public static void SetFloat(string key, float value) => Values[key] = value;
-        public static void SetString(string key, string value) => Values[key] = value;
         public static void DeleteKey(string key) => Values.Remove(key);
-        public static void DeleteAll() => Values.Clear();
 
         /// <summary>Every key with its value, for the start's "prefs" command.</summary>
         public static IEnumerable<KeyValuePair<string, object>> All() => Values.OrderBy(p => p.Key, StringComparer.Ordinal);
@@ -234,7 +230,7 @@ namespace UnityEngine
     {
         public static void Log(object message) => Console.WriteLine(message);
         public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
-        public static void LogError(object message) => Console.WriteLine("Error: " + message);
+        internal static void LogError(object message) => Console.WriteLine("Error: " + message);
     }
 
     public static class Random
