@@ -152,7 +152,7 @@ public class AirBreakController : MonoBehaviour {
 	/// </summary>
 	void OnDisable() {
 		
-		player.GetComponent<Player>().accelControll.UnBreak();
+		if(player != null) player.GetComponent<Player>().accelControll.UnBreak();
 		
 		if(leftButton != null) leftButton.SetActive(false);
 		if(rightButton != null) rightButton.SetActive(false);

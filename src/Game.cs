@@ -104,6 +104,7 @@ public class Game : MonoBehaviour
             else if (totalRoadsCreated == 3)
             {
 				Debug.Log("3");
+                if (road_dynamic_3 != null) pool.Despawn(road_dynamic_3.transform);
                 road_dynamic_3 = newRoad;
                 newRoad.transform.position = new Vector3(0, 8.84f, road_dynamic_2.transform.localPosition.z + Globals.buildNewRoadAtOffset);
             }

@@ -385,6 +385,10 @@ public class GameControll : MonoBehaviour
                 coinsValue = 1;
             }
         }
+        else
+        {
+            coinsValue = 1;
+        }
         if (selectedAbility == SelectedAbility.MAGNET && PlayerPrefs.HasKey("MagnetCount") && PlayerPrefs.GetInt("MagnetCount") != 0)
         {
             if (PlayerPrefs.HasKey("MagnetLevel") && PlayerPrefs.GetInt("MagnetLevel") != 0)
@@ -397,6 +401,10 @@ public class GameControll : MonoBehaviour
             {
                 magnetLevel = 0;
             }
+        }
+        else
+        {
+            magnetLevel = 0;
         }
 
         if (selectedAbility == SelectedAbility.DECREASE_DAMAGE && PlayerPrefs.HasKey("DecreaseDamageCount") && PlayerPrefs.GetInt("DecreaseDamageCount") != 0)
@@ -617,6 +625,10 @@ public class GameControll : MonoBehaviour
                 coinsValue = 1;
             }
         }
+        else
+        {
+            coinsValue = 1;
+        }
         if (selectedAbility == SelectedAbility.MAGNET && PlayerPrefs.HasKey("MagnetCount") && PlayerPrefs.GetInt("MagnetCount") != 0)
         {
             if (PlayerPrefs.HasKey("MagnetLevel") && PlayerPrefs.GetInt("MagnetLevel") != 0)
@@ -629,6 +641,10 @@ public class GameControll : MonoBehaviour
             {
                 magnetLevel = 0;
             }
+        }
+        else
+        {
+            magnetLevel = 0;
         }
 
         if (selectedAbility == SelectedAbility.DECREASE_DAMAGE && PlayerPrefs.HasKey("DecreaseDamageCount") && PlayerPrefs.GetInt("DecreaseDamageCount") != 0)

@@ -19,6 +19,12 @@ public class MoveRotateDEMO : MonoBehaviour
     Quaternion targetRot = Quaternion.identity;
 
     int screenWidth, screenHeight;
+    Vector3 textPosition;
+
+    void Awake()
+    {
+        textPosition = transform.position;
+    }
 
     // Precalculate font size of GUITexts
     void CalculationFontSize()
@@ -31,8 +37,8 @@ public class MoveRotateDEMO : MonoBehaviour
         float screenPointX = screenWidth / 100.0f;
         float screenPointY = screenHeight / 100.0f;
 
-        float posX = transform.position.x * 100;
-        float posY = transform.position.y * 100;
+        float posX = textPosition.x * 100;
+        float posY = textPosition.y * 100;
 
         Vector2 offset = new Vector2((screenPointX * posX) - (fontSize / 10.0f), (screenPointY * posY) - (fontSize / 10.0f));
 

@@ -28,7 +28,10 @@ public class PowerupManager : MonoBehaviour {
 								if (PlayerPrefs.HasKey ("SlowmoLevel")) {
 										GameScript.selectedPowerup = SelectedPowerup.SLOWMO;
 										PlayerPrefs.SetInt ("Powerup", 0);
-								} 
+								} else {
+									unavailablePowerupPopup.SetActive(true);
+									dropDown.SetActive(false);
+								}
 
 								break;
 
@@ -36,7 +39,10 @@ public class PowerupManager : MonoBehaviour {
 								if (PlayerPrefs.HasKey ("InvisibleLevel")) {
 										GameScript.selectedPowerup = SelectedPowerup.INVISIBLE;
 										PlayerPrefs.SetInt ("Powerup", 1);
-								} 
+								} else {
+									unavailablePowerupPopup.SetActive(true);
+									dropDown.SetActive(false);
+								}
 
 								break;
 
@@ -44,7 +50,10 @@ public class PowerupManager : MonoBehaviour {
 								if (PlayerPrefs.HasKey ("XrayLevel")) {
 										GameScript.selectedPowerup = SelectedPowerup.XRAY;
 										PlayerPrefs.SetInt ("Powerup", 2);
-								} 
+								} else {
+									unavailablePowerupPopup.SetActive(true);
+									dropDown.SetActive(false);
+								}
 
 								break;
 
@@ -52,7 +61,10 @@ public class PowerupManager : MonoBehaviour {
 								if (PlayerPrefs.HasKey ("AirBreaksLevel")) {
 										GameScript.selectedPowerup = SelectedPowerup.AIR_BREAKS;
 										PlayerPrefs.SetInt ("Powerup", 3);
-								} 
+								} else {
+									unavailablePowerupPopup.SetActive(true);
+									dropDown.SetActive(false);
+								}
 
 								break;
 

@@ -95,7 +95,7 @@ public class UpgradePopup : MonoBehaviour {
 		
 		if (level <= 0)
 		{
-			upgradeLabel.text = "Upgrade";
+			upgradeLabel.text = "Buy";
 			
 			foreach (UISprite upgSprite in upgradeSprites)
 			{
@@ -163,6 +163,7 @@ public class UpgradePopup : MonoBehaviour {
 						{
 							if (item.powerup == SelectedPowerup.SLOWMO && level == 0)
 							{
+								Description.text = item.Description;
 								costlabel.text = item.cost1.ToString();
 							}
 						}
@@ -200,6 +201,7 @@ public class UpgradePopup : MonoBehaviour {
 						{
 							if (item.powerup == SelectedPowerup.INVISIBLE && level == 0)
 							{
+								Description.text = item.Description;
 								costlabel.text = item.cost1.ToString();
 							}
 						}
@@ -237,6 +239,7 @@ public class UpgradePopup : MonoBehaviour {
 						{
 							if (item.powerup == SelectedPowerup.XRAY && level == 0)
 							{
+								Description.text = item.Description;
 								costlabel.text = item.cost1.ToString();
 							}
 						}
@@ -274,6 +277,7 @@ public class UpgradePopup : MonoBehaviour {
 						{
 							if (item.powerup == SelectedPowerup.AIR_BREAKS && level == 0)
 							{
+								Description.text = item.Description;
 								costlabel.text = item.cost1.ToString();
 							}
 						}
@@ -317,6 +321,7 @@ public class UpgradePopup : MonoBehaviour {
 						{
 							if (item.ability == SelectedAbility.DECREASE_DAMAGE && level == 0)
 							{
+								Description.text = item.Description;
 								costlabel.text = item.cost1.ToString();
 							}
 						}
@@ -354,6 +359,7 @@ public class UpgradePopup : MonoBehaviour {
 						{
 							if (item.ability == SelectedAbility.MAGNET && level == 0)
 							{
+								Description.text = item.Description;
 								costlabel.text = item.cost1.ToString();
 							}
 						}
@@ -391,6 +397,7 @@ public class UpgradePopup : MonoBehaviour {
 						{
 							if (item.ability == SelectedAbility.HEAD_START && level == 0)
 							{
+								Description.text = item.Description;
 								costlabel.text = item.cost1.ToString();
 							}
 						}
@@ -428,6 +435,7 @@ public class UpgradePopup : MonoBehaviour {
 						{
 							if (item.ability == SelectedAbility.COIN_VALUE && level == 0)
 							{
+								Description.text = item.Description;
 								costlabel.text = item.cost1.ToString();
 							}
 						}
@@ -438,7 +446,7 @@ public class UpgradePopup : MonoBehaviour {
 		
 		if (level <= 0)
 		{
-			upgradeLabel.text = "Upgrade";
+			upgradeLabel.text = "Buy";
 			
 			foreach (UISprite upgSprite in upgradeSprites)
 			{

@@ -68,14 +68,20 @@ public class GameScoreTests
         string o = Game("send GameControll PlayGame; frames 300; show; prefs", ("Ability", 1), ("CoinValueCount", 1));
         Assert.Equal("Coins: 10", Label(o, "CoinsPickupLabel").Last());
         Assert.Equal("0", Last(o, "CoinValueCount"));
+        // With the charge spent, a restart or a new run with another ability counts each coin as 1 again.
+        Assert.Equal("Coins: 5", Label(Game("send GameControll PlayGame; frames 1; send GameControll Restart; frames 300; show", ("Ability", 1), ("CoinValueCount", 1)), "CoinsPickupLabel").Last());
+        Assert.Equal("1", Last(Game("send GameControll PlayGame; frames 1100; send SelectMagnet OnClick; send GameControll PlayGame; show GameControll", ("Ability", 1), ("CoinValueCount", 1)), "coinsValue"));
     }
 
     [Fact]
     public void MagnetDrawsCoinsSidewaysToThePlayer()
     {
-        const string offLane = "send GameControll PlayGame; set Player Transform.position 15,303.8,0; frames 300; show";
-        Assert.Equal("Coins: 0", Label(Game(offLane), "CoinsPickupLabel").Last());
-        Assert.Equal("Coins: 5", Label(Game(offLane, ("Ability", 2), ("MagnetCount", 1)), "CoinsPickupLabel").Last());
+        const string offLane = "set Player Transform.position 15,303.8,0; frames 300; show";
+        Assert.Equal("Coins: 0", Label(Game("send GameControll PlayGame; " + offLane), "CoinsPickupLabel").Last());
+        Assert.Equal("Coins: 5", Label(Game("send GameControll PlayGame; " + offLane, ("Ability", 2), ("MagnetCount", 1)), "CoinsPickupLabel").Last());
+        // With the charge spent, a restart or a new run has no magnet.
+        Assert.Equal("Coins: 0", Label(Game("send GameControll PlayGame; frames 1; send GameControll Restart; " + offLane, ("Ability", 2), ("MagnetCount", 1)), "CoinsPickupLabel").Last());
+        Assert.Equal("0", Last(Game("send GameControll PlayGame; frames 1100; send GameControll PlayGame; show GameControll", ("Ability", 2), ("MagnetCount", 1)), "magnetLevel"));
     }
 
     [Fact]

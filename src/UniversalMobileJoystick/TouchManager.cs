@@ -47,7 +47,7 @@ namespace UniversalMobileJoystick {
         void Awake() {
             Instance = this;
             outdated = true;
-            Multitouch = false;
+            if (!Input.touchSupported) Multitouch = false;
         }
 
         //=================================================

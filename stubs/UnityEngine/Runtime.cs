@@ -73,6 +73,7 @@ namespace UnityEngine
 
         public static Vector3 acceleration => Vector3.zero;
         public static Vector3 mousePosition => mouse;
+        public static bool touchSupported => false;
         public static int touchCount => 0;
         public static Touch GetTouch(int index) => throw new ArgumentException("Index out of bounds.");
 
