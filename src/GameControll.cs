@@ -128,7 +128,7 @@ public class GameControll : MonoBehaviour
             PlayerPrefs.SetInt("CoinValueLevel", 1);
         }
 
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         selectedAbility = SelectedAbility.MAGNET;
 
         combo = 0;
@@ -140,7 +140,7 @@ public class GameControll : MonoBehaviour
         LaunchMenu();
 
         highScore = PlayerPrefs.GetFloat("Player High Score");
-        if (PlayerPrefs.HasKey("Powerup") && PlayerPrefs.GetInt("Powerup") != -1)
+        if (PlayerPrefs.HasKey("Powerup") && PlayerPrefs.GetInt("Powerup") != (int)SelectedPowerup.NONE)
         {
             selectedPowerup = (SelectedPowerup)PlayerPrefs.GetInt("Powerup");
         }
@@ -167,7 +167,7 @@ public class GameControll : MonoBehaviour
         {
             PlayerPrefs.SetInt("Joystick", 0);
         }
-        if (PlayerPrefs.HasKey("Ability") && PlayerPrefs.GetInt("Ability") != -1)
+        if (PlayerPrefs.HasKey("Ability") && PlayerPrefs.GetInt("Ability") != (int)SelectedAbility.NONE)
         {
             selectedAbility = (SelectedAbility)PlayerPrefs.GetInt("Ability");
         }
@@ -366,7 +366,7 @@ public class GameControll : MonoBehaviour
             player.revive = 0;
         }
 
-        if ((int)selectedAbility == 0 && PlayerPrefs.HasKey("BoostCount") && PlayerPrefs.GetInt("BoostCount") != 0)
+        if (selectedAbility == SelectedAbility.HEAD_START && PlayerPrefs.HasKey("BoostCount") && PlayerPrefs.GetInt("BoostCount") != 0)
         {
             player.Boost();
             PlayerPrefs.SetInt("BoostCount", PlayerPrefs.GetInt("BoostCount") - 1);
@@ -425,7 +425,7 @@ public class GameControll : MonoBehaviour
             player.decreaseDamage = 0;
         }
 
-        if ((int)selectedPowerup == 0 && PlayerPrefs.HasKey("SlowmoCount") && PlayerPrefs.GetInt("SlowmoCount") != 0)
+        if (selectedPowerup == SelectedPowerup.SLOWMO && PlayerPrefs.HasKey("SlowmoCount") && PlayerPrefs.GetInt("SlowmoCount") != 0)
         {
             if (PlayerPrefs.HasKey("SlowmoLevel") && PlayerPrefs.GetInt("SlowmoLevel") != 0)
             {
@@ -665,7 +665,7 @@ public class GameControll : MonoBehaviour
             player.decreaseDamage = 0;
         }
 
-        if ((int)selectedPowerup == 0 && PlayerPrefs.HasKey("SlowmoCount") && PlayerPrefs.GetInt("SlowmoCount") != 0)
+        if (selectedPowerup == SelectedPowerup.SLOWMO && PlayerPrefs.HasKey("SlowmoCount") && PlayerPrefs.GetInt("SlowmoCount") != 0)
         {
             if (PlayerPrefs.HasKey("SlowmoLevel") && PlayerPrefs.GetInt("SlowmoLevel") != 0)
             {
@@ -820,7 +820,7 @@ public class GameControll : MonoBehaviour
             PlayerPrefs.SetInt("coins", coinTotal);
         }
 
-        if ((int)selectedPowerup == 0)
+        if (selectedPowerup == SelectedPowerup.SLOWMO)
         {
             slowMoScript.enabled = true;
             if (PlayerPrefs.HasKey("Slowmo") && PlayerPrefs.GetInt("Slowmo") != 0)

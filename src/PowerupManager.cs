@@ -27,7 +27,7 @@ public class PowerupManager : MonoBehaviour {
 						case SelectedPowerup.SLOWMO:
 								if (PlayerPrefs.HasKey ("SlowmoLevel")) {
 										GameScript.selectedPowerup = SelectedPowerup.SLOWMO;
-										PlayerPrefs.SetInt ("Powerup", 0);
+										PlayerPrefs.SetInt ("Powerup", (int)SelectedPowerup.SLOWMO);
 								} else {
 									unavailablePowerupPopup.SetActive(true);
 									dropDown.SetActive(false);
@@ -38,7 +38,7 @@ public class PowerupManager : MonoBehaviour {
 						case SelectedPowerup.INVISIBLE:
 								if (PlayerPrefs.HasKey ("InvisibleLevel")) {
 										GameScript.selectedPowerup = SelectedPowerup.INVISIBLE;
-										PlayerPrefs.SetInt ("Powerup", 1);
+										PlayerPrefs.SetInt ("Powerup", (int)SelectedPowerup.INVISIBLE);
 								} else {
 									unavailablePowerupPopup.SetActive(true);
 									dropDown.SetActive(false);
@@ -49,7 +49,7 @@ public class PowerupManager : MonoBehaviour {
 						case SelectedPowerup.XRAY:
 								if (PlayerPrefs.HasKey ("XrayLevel")) {
 										GameScript.selectedPowerup = SelectedPowerup.XRAY;
-										PlayerPrefs.SetInt ("Powerup", 2);
+										PlayerPrefs.SetInt ("Powerup", (int)SelectedPowerup.XRAY);
 								} else {
 									unavailablePowerupPopup.SetActive(true);
 									dropDown.SetActive(false);
@@ -60,7 +60,7 @@ public class PowerupManager : MonoBehaviour {
 						case SelectedPowerup.AIR_BREAKS:
 								if (PlayerPrefs.HasKey ("AirBreaksLevel")) {
 										GameScript.selectedPowerup = SelectedPowerup.AIR_BREAKS;
-										PlayerPrefs.SetInt ("Powerup", 3);
+										PlayerPrefs.SetInt ("Powerup", (int)SelectedPowerup.AIR_BREAKS);
 								} else {
 									unavailablePowerupPopup.SetActive(true);
 									dropDown.SetActive(false);
@@ -71,7 +71,7 @@ public class PowerupManager : MonoBehaviour {
 						case SelectedPowerup.NONE:
 
 								GameScript.selectedPowerup = SelectedPowerup.NONE;
-								PlayerPrefs.SetInt ("Powerup", -1);
+								PlayerPrefs.SetInt ("Powerup", (int)SelectedPowerup.NONE);
 
 								break;
 
@@ -87,7 +87,7 @@ public class PowerupManager : MonoBehaviour {
 								if (PlayerPrefs.HasKey ("DecreaseDamageLevel") && PlayerPrefs.GetInt ("DecreaseDamageLevel") != 0) {
 
 										GameScript.selectedAbility = SelectedAbility.DECREASE_DAMAGE;
-										PlayerPrefs.SetInt ("Ability", 3);
+										PlayerPrefs.SetInt ("Ability", (int)SelectedAbility.DECREASE_DAMAGE);
 								} else {
 									unavailableAbilityPopup.SetActive(true);
 									dropDown.SetActive(false);
@@ -99,7 +99,7 @@ public class PowerupManager : MonoBehaviour {
 								if (PlayerPrefs.HasKey ("MagnetLevel") && PlayerPrefs.GetInt ("MagnetLevel") != 0) {
 
 										GameScript.selectedAbility = SelectedAbility.MAGNET;
-										PlayerPrefs.SetInt ("Ability", 2);
+										PlayerPrefs.SetInt ("Ability", (int)SelectedAbility.MAGNET);
 								} else {
 									unavailableAbilityPopup.SetActive(true);
 									dropDown.SetActive(false);
@@ -111,7 +111,7 @@ public class PowerupManager : MonoBehaviour {
 								if (PlayerPrefs.HasKey ("BoostLevel") && PlayerPrefs.GetInt ("BoostLevel") != 0) {
 
 										GameScript.selectedAbility = SelectedAbility.HEAD_START;
-										PlayerPrefs.SetInt ("Ability", 0);
+										PlayerPrefs.SetInt ("Ability", (int)SelectedAbility.HEAD_START);
 								} else {
 									unavailableAbilityPopup.SetActive(true);
 									dropDown.SetActive(false);
@@ -123,7 +123,7 @@ public class PowerupManager : MonoBehaviour {
 							if (PlayerPrefs.HasKey ("CoinValueLevel") && PlayerPrefs.GetInt ("CoinValueLevel") != 0) {
 
 									GameScript.selectedAbility = SelectedAbility.COIN_VALUE;
-									PlayerPrefs.SetInt ("Ability", 1);
+									PlayerPrefs.SetInt ("Ability", (int)SelectedAbility.COIN_VALUE);
 							} else {
 									unavailableAbilityPopup.SetActive(true);
 									dropDown.SetActive(false);
@@ -135,7 +135,7 @@ public class PowerupManager : MonoBehaviour {
 
 
 								GameScript.selectedAbility = SelectedAbility.NONE;
-								PlayerPrefs.SetInt ("Ability", -1);
+								PlayerPrefs.SetInt ("Ability", (int)SelectedAbility.NONE);
 
 								break;
 

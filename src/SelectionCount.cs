@@ -15,13 +15,13 @@ public class SelectionCount : MonoBehaviour {
 		if (dropDown) {
 
 			if (isAbility) {
-				if (PlayerPrefs.HasKey ("Ability") && PlayerPrefs.GetInt ("Ability") != -1) {
+				if (PlayerPrefs.HasKey ("Ability") && PlayerPrefs.GetInt ("Ability") != (int)SelectedAbility.NONE) {
 					ability = (SelectedAbility)PlayerPrefs.GetInt ("Ability");
 				} else {
 					ability = SelectedAbility.NONE;		
 				}
 			} else {
-				if (PlayerPrefs.HasKey ("Powerup") && PlayerPrefs.GetInt ("Powerup") != -1) {
+				if (PlayerPrefs.HasKey ("Powerup") && PlayerPrefs.GetInt ("Powerup") != (int)SelectedPowerup.NONE) {
 					powerup = (SelectedPowerup)PlayerPrefs.GetInt ("Powerup");
 				} else {
 					powerup = SelectedPowerup.NONE;		
