@@ -166,12 +166,10 @@ public class AccelerometerControl : MonoBehaviour
 			
 			//top speed
 			
-			float limitRoll = 2.0f;
-			float speedControl = curSpeed;
             // Forward force is speed * curSpeed * deltaTime * speed, so it grows with the square
             // of speed. With speed 30, curSpeed 10 and a step of 0.02, z = 6 and the applied force
             // is 180.
-            accel1.z = speed * speedControl;
+            accel1.z = speed * curSpeed;
 			accel1*= Time.deltaTime;
             Globals.accelerometerForwardSpeed = accel1.z;
             // Reports the real forward velocity, truncated toward zero.

@@ -14,6 +14,6 @@ public class Button : MonoBehaviour {
 	IEnumerator PlayEffect() {
 		// The effect spawns 0.4 seconds after the press, rotated about x only.
 		yield return new WaitForSeconds (0.4f);
-		Transform effect = Instantiate (effectToPlay, effectPos, Quaternion.Euler (effectAngle, 0, 0)) as Transform;
+		Instantiate (effectToPlay, effectPos, Quaternion.Euler (effectAngle, 0, 0));
 	}
 }

@@ -29,7 +29,7 @@ public class CoinPickup : MonoBehaviour
 						gameControll.coinsPickUp += gameControll.coinsValue;
 						gameControll.UpdateCoins ();
 
-						Transform coinsParticle = Instantiate (particle, other.transform.position, other.transform.rotation) as Transform;
+						Instantiate (particle, other.transform.position, other.transform.rotation);
 			
 						gameObject.SetActive (false);
 				}

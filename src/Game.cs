@@ -133,8 +133,7 @@ public class Game : MonoBehaviour
     GameObject pickedRandomRoad()
     {
         int value = Random.Range(0, Roads.Length);
-        GameObject newPart = null;
-        newPart = pool.Spawn(Roads[value].transform).gameObject;
+        GameObject newPart = pool.Spawn(Roads[value].transform).gameObject;
         newPart.SetActive(true);
         // Pooled instances keep their previous state, so the collision flag is reset on reuse.
         newPart.GetComponentInChildren<RoadCreator>().collided = false;
