@@ -44,14 +44,14 @@ public class API_Demo : MonoBehaviour {
             GUILayout.BeginArea(new Rect(screenWidth - screenWidth / 100f * 45f, screenHeight - screenHeight / 100f * 99f, screenWidth / 2.25f, screenHeight / 2f));
             GUILayout.BeginVertical("Box");
 
-            GUIStyle reichTextField = GUI.skin.GetStyle("Label");
-            reichTextField.richText = true;
-            reichTextField.alignment = TextAnchor.UpperCenter;
-            reichTextField.normal.textColor = Color.red;
-            GUILayout.Label("<b>API Demo</b>", reichTextField);
-            reichTextField.richText = false;
-            reichTextField.alignment = TextAnchor.UpperLeft;
-            reichTextField.normal.textColor = Color.white;
+            GUIStyle labelStyle = GUI.skin.GetStyle("Label");
+            labelStyle.richText = true;
+            labelStyle.alignment = TextAnchor.UpperCenter;
+            labelStyle.normal.textColor = Color.red;
+            GUILayout.Label("<b>API Demo</b>", labelStyle);
+            labelStyle.richText = false;
+            labelStyle.alignment = TextAnchor.UpperLeft;
+            labelStyle.normal.textColor = Color.white;
 
             joyMode = (JoystickModes)GUILayout.Toolbar((int)joyMode, System.Enum.GetNames(typeof(JoystickModes)));
 

@@ -93,10 +93,10 @@ public class AccelerometerControl : MonoBehaviour
 		
         // The camera is repositioned every physics step at a fixed offset above and behind the
         // body.
-        Vector3 offseTransform = new Vector3(transform.position.x, transform.position.y + cameraOffsetY,  transform.position.z - cameraOffsetZ);
-		spaceshipCameraTransform.position = offseTransform;
+        Vector3 cameraPosition = new Vector3(transform.position.x, transform.position.y + cameraOffsetY,  transform.position.z - cameraOffsetZ);
+		spaceshipCameraTransform.position = cameraPosition;
         spaceshipCameraTransform.localRotation = Quaternion.Euler(cameraRotationX,0,0);
-		Vector3 accel1 = Vector3.zero;
+		Vector3 acceleration = Vector3.zero;
 		
 		if (!dead)
 		{
@@ -139,9 +139,9 @@ public class AccelerometerControl : MonoBehaviour
 			
 					// handlingMultiplier is applied twice. With handling 112.5, x = 0.3 * 112.5 *
 					// 4 * 4 = 540.
-					accel1.x = 0.3f * handling * handlingMultiplier;
-					accel1.x *= handlingMultiplier;
-					Globals.accelDirection = accel1;
+					acceleration.x = 0.3f * handling * handlingMultiplier;
+					acceleration.x *= handlingMultiplier;
+					Globals.accelDirection = acceleration;
 					
 					iTween.RotateTo(gameObject, iTween.Hash("x", -40, "easeType", "linear", "time", 0.2f));					
 			}
@@ -150,9 +150,9 @@ public class AccelerometerControl : MonoBehaviour
                 if (Input.GetKey("left"))
                 {
 	
-						accel1.x += -0.3f * handling * handlingMultiplier;
-						accel1.x *= handlingMultiplier;
-                        Globals.accelDirection = accel1;
+						acceleration.x += -0.3f * handling * handlingMultiplier;
+						acceleration.x *= handlingMultiplier;
+                        Globals.accelDirection = acceleration;
 						
 						iTween.RotateTo(gameObject, iTween.Hash("x", 40, "easeType", "linear", "time", 0.2f));
 			
@@ -169,17 +169,17 @@ public class AccelerometerControl : MonoBehaviour
             // Forward force is speed * curSpeed * deltaTime * speed, so it grows with the square
             // of speed. With speed 30, curSpeed 10 and a step of 0.02, z = 6 and the applied force
             // is 180.
-            accel1.z = speed * curSpeed;
-			accel1*= Time.deltaTime;
-            Globals.accelerometerForwardSpeed = accel1.z;
+            acceleration.z = speed * curSpeed;
+			acceleration*= Time.deltaTime;
+            Globals.accelerometerForwardSpeed = acceleration.z;
             // Reports the real forward velocity, truncated toward zero.
             Globals.speed = (int)(spaceshipTransform.rigidbody.velocity.z);
 
-            spaceshipTransform.rigidbody.AddRelativeForce(accel1 * speed);
+            spaceshipTransform.rigidbody.AddRelativeForce(acceleration * speed);
 		}
 		else
 		{
-			accel1.x = 0;
+			acceleration.x = 0;
 		}
 	}
     public void Break()

@@ -8,20 +8,20 @@ public class BakeTexturesAtRuntime : MonoBehaviour {
 	void OnGUI(){
 		GUILayout.Label("Time to bake textures: " + elapsedTime);
 		if( GUILayout.Button("Combine textures & build combined mesh") ){
-			MB3_MeshBaker mom = target.GetComponent<MB3_MeshBaker>();
-			MB3_TextureBaker mat = target.GetComponent<MB3_TextureBaker>();
+			MB3_MeshBaker meshBaker = target.GetComponent<MB3_MeshBaker>();
+			MB3_TextureBaker textureBaker = target.GetComponent<MB3_TextureBaker>();
 			// Each click makes a fresh results asset and material.
-			mat.textureBakeResults = ScriptableObject.CreateInstance <MB2_TextureBakeResults>();
-			mat.resultMaterial = new Material( Shader.Find("Diffuse"));
+			textureBaker.textureBakeResults = ScriptableObject.CreateInstance <MB2_TextureBakeResults>();
+			textureBaker.resultMaterial = new Material( Shader.Find("Diffuse"));
 			float time = Time.realtimeSinceStartup;
-			mat.CreateAtlases();
+			textureBaker.CreateAtlases();
 			// Measures only atlas creation, in real time.
 			elapsedTime = Time.realtimeSinceStartup - time;
-			mom.ClearMesh();
+			meshBaker.ClearMesh();
 			// The atlas results go to the mesh baker before objects are added and applied.
-			mom.textureBakeResults = mat.textureBakeResults;
-			mom.AddDeleteGameObjects (mat.GetObjectsToCombine().ToArray(), null, true);
-			mom.Apply();
+			meshBaker.textureBakeResults = textureBaker.textureBakeResults;
+			meshBaker.AddDeleteGameObjects (textureBaker.GetObjectsToCombine().ToArray(), null, true);
+			meshBaker.Apply();
 		}
 	}
 }

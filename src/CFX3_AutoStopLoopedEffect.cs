@@ -3,21 +3,21 @@ using UnityEngine;
 [RequireComponent(typeof(ParticleSystem))]
 public class CFX3_AutoStopLoopedEffect : MonoBehaviour {
 
-	private float d;
+	private float timeLeft;
 	public float effectDuration = 2.5f;
 	
 	void OnEnable() {
 		// The countdown restarts on every enable and fires the stop once.
-		d = effectDuration;
+		timeLeft = effectDuration;
 
 	}
 
 	
 	
 	void Update () {
-		if (d>0) {
-			d -= Time.deltaTime;
-			 if (d<=0) {
+		if (timeLeft>0) {
+			timeLeft -= Time.deltaTime;
+			 if (timeLeft<=0) {
 				// Stopping with children halts emission while existing particles finish.
 				particleSystem.Stop(true);
 

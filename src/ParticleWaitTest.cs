@@ -20,7 +20,7 @@ public class ParticleWaitTest : MonoBehaviour
 		// Instantiation speed pt. 1.
 		ParticleSystem prefab = particleSystemPrefab;
 		// Read only once, so later moves of the prefab's transform are ignored.
-		Vector3 prefabXform = prefab.transform.position;
+		Vector3 prefabPosition = prefab.transform.position;
 		Quaternion prefabRot = prefab.transform.rotation;
 
 		// Each cycle spawns three emitters: one watched until dead, one despawned after 2 s, and a
@@ -30,7 +30,7 @@ public class ParticleWaitTest : MonoBehaviour
 			yield return new WaitForSeconds(spawnInterval);
 
 			// See ReallySimpleParticleSpawner.cs for comments about spawning.
-			ParticleSystem emitter = particlesPool.Spawn( prefab, prefabXform, prefabRot );
+			ParticleSystem emitter = particlesPool.Spawn( prefab, prefabPosition, prefabRot );
 
 			// Wait while the particles are alive
 			while( emitter.IsAlive( true ) )
@@ -46,15 +46,15 @@ public class ParticleWaitTest : MonoBehaviour
 			// A second way shows how we can use the second parameter of spawn
 			// to despawn the particle without the need for extra calls to
 			// despawn them. It is exactly as if you called
-			// particlesPool.Spawn( prefab, prefabXform, prefabRot ); and then
+			// particlesPool.Spawn( prefab, prefabPosition, prefabRot ); and then
 			// particlesPool.Despawn( inst.transform, 2 );
-			ParticleSystem inst = particlesPool.Spawn( prefab, prefabXform, prefabRot );
+			ParticleSystem inst = particlesPool.Spawn( prefab, prefabPosition, prefabRot );
 			// Despawns 2 s after this call, the same span as the wait below.
 			particlesPool.Despawn( inst.transform, 2f );
 			
 			yield return new WaitForSeconds( 2f );
 
-			particlesPool.Spawn( prefab, prefabXform, prefabRot );
+			particlesPool.Spawn( prefab, prefabPosition, prefabRot );
 		}
 	}
 }
