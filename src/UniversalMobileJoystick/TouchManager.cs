@@ -1,5 +1,3 @@
-#define UNITY_ANDROID
-
 using UnityEngine;
 
 namespace UniversalMobileJoystick {
