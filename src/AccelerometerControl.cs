@@ -173,7 +173,7 @@ public class AccelerometerControl : MonoBehaviour
 			acceleration*= Time.deltaTime;
             Globals.accelerometerForwardSpeed = acceleration.z;
             // Reports the real forward velocity, truncated toward zero.
-            Globals.speed = (int)(spaceshipTransform.rigidbody.velocity.z);
+            Globals.speed = (int)spaceshipTransform.rigidbody.velocity.z;
 
             spaceshipTransform.rigidbody.AddRelativeForce(acceleration * speed);
 		}

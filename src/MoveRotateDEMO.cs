@@ -46,7 +46,7 @@ public class MoveRotateDEMO : MonoBehaviour
         joyDynamicInfo.pixelOffset = offset;
         joyTouchpadInfo.pixelOffset = offset;
 
-        int finFontSize = ((int)(fontSize / 1.4f));
+        int finFontSize = (int)(fontSize / 1.4f);
 
         joyStaticInfo.fontSize = finFontSize;
         joyDynamicInfo.fontSize = finFontSize;

@@ -225,7 +225,7 @@ public class Player : MonoBehaviour
 				// runs.
 				if (gameControll.selectedPowerup == SelectedPowerup.SLOWMO)
 				{
-					SlowMoControll slowMoControl = FindObjectOfType(typeof(SlowMoControll)) as SlowMoControll;
+					SlowMoControll slowMoControl = FindObjectOfType<SlowMoControll>();
 					slowMoControl.Deactivate();
 					slowMoControl.leftButton.SetActive(false);
 					slowMoControl.rightButton.SetActive(false);
@@ -233,7 +233,7 @@ public class Player : MonoBehaviour
 				
 				if (gameControll.selectedPowerup == SelectedPowerup.INVISIBLE)
 				{
-					InvisibleControll invisibleControll = FindObjectOfType(typeof(InvisibleControll)) as InvisibleControll;
+					InvisibleControll invisibleControll = FindObjectOfType<InvisibleControll>();
 					invisibleControll.Deactivate();
 					invisibleControll.leftButton.SetActive(false);
 					invisibleControll.rightButton.SetActive(false);
@@ -241,14 +241,14 @@ public class Player : MonoBehaviour
 				
 				if (gameControll.selectedPowerup == SelectedPowerup.XRAY)
 				{
-					XrayController xrayController = FindObjectOfType(typeof(XrayController)) as XrayController;
+					XrayController xrayController = FindObjectOfType<XrayController>();
 					xrayController.Deactivate();
 					xrayController.leftButton.SetActive(false);
 					xrayController.rightButton.SetActive(false);
 				}
 				if (gameControll.selectedPowerup == SelectedPowerup.AIR_BREAKS)
 				{
-					AirBreakController airController = FindObjectOfType(typeof(AirBreakController)) as AirBreakController;
+					AirBreakController airController = FindObjectOfType<AirBreakController>();
 					airController.Deactivate();
 					airController.leftButton.SetActive(false);
 					airController.rightButton.SetActive(false);
@@ -292,7 +292,7 @@ public class Player : MonoBehaviour
 			// right otherwise.
 			if (gameControll.selectedPowerup == SelectedPowerup.SLOWMO)
 			{
-				SlowMoControll slowMoControl = FindObjectOfType(typeof(SlowMoControll)) as SlowMoControll;
+				SlowMoControll slowMoControl = FindObjectOfType<SlowMoControll>();
 				if(slowMoControl.timer > 0)
 				{
 					if(gameControll.joystick)
@@ -310,7 +310,7 @@ public class Player : MonoBehaviour
 			
 			if (gameControll.selectedPowerup == SelectedPowerup.INVISIBLE)
 			{
-				InvisibleControll invisibleControll = FindObjectOfType(typeof(InvisibleControll)) as InvisibleControll;
+				InvisibleControll invisibleControll = FindObjectOfType<InvisibleControll>();
 				if(invisibleControll.timer > 0)
 				{
 					if(gameControll.joystick)
@@ -328,7 +328,7 @@ public class Player : MonoBehaviour
 			
 			if (gameControll.selectedPowerup == SelectedPowerup.XRAY)
 			{
-				XrayController xrayController = FindObjectOfType(typeof(XrayController)) as XrayController;
+				XrayController xrayController = FindObjectOfType<XrayController>();
 				if(xrayController.timer > 0)
 				{
 					if(gameControll.joystick)
@@ -345,7 +345,7 @@ public class Player : MonoBehaviour
 			}
 			if (gameControll.selectedPowerup == SelectedPowerup.AIR_BREAKS)
 			{
-				AirBreakController airController = FindObjectOfType(typeof(AirBreakController)) as AirBreakController;
+				AirBreakController airController = FindObjectOfType<AirBreakController>();
 				if(airController.timer > 0)
 				{
 					if(gameControll.joystick)
@@ -408,7 +408,7 @@ public class Player : MonoBehaviour
 
 		if (gameControll.selectedPowerup == SelectedPowerup.SLOWMO) 
 		{
-			SlowMoControll slowMoControl = FindObjectOfType (typeof(SlowMoControll)) as SlowMoControll;
+			SlowMoControll slowMoControl = FindObjectOfType<SlowMoControll>();
 			// A timer equal to slowDuration × 5 is kept; any other value is set to 0.
 			if (slowMoControl != null)
 			if (slowMoControl.timer != (slowMoControl.slowDuration * 5))
@@ -418,7 +418,7 @@ public class Player : MonoBehaviour
 
 		if (gameControll.selectedPowerup == SelectedPowerup.INVISIBLE)
 		{
-			InvisibleControll invisibleControll = FindObjectOfType(typeof(InvisibleControll)) as InvisibleControll;
+			InvisibleControll invisibleControll = FindObjectOfType<InvisibleControll>();
 			if (invisibleControll != null)
 			if(invisibleControll.timer != invisibleControll.invisibleDuration)
 				invisibleControll.timer = 0;
@@ -426,7 +426,7 @@ public class Player : MonoBehaviour
 		
 		if (gameControll.selectedPowerup == SelectedPowerup.XRAY)
 		{
-			XrayController xrayController = FindObjectOfType(typeof(XrayController)) as XrayController;
+			XrayController xrayController = FindObjectOfType<XrayController>();
 			if (xrayController != null)
 			if(xrayController.timer != xrayController.duration)
 				xrayController.timer = 0;
@@ -434,7 +434,7 @@ public class Player : MonoBehaviour
 		
 		if (gameControll.selectedPowerup == SelectedPowerup.AIR_BREAKS)
 		{
-			AirBreakController airController = FindObjectOfType(typeof(AirBreakController)) as AirBreakController;
+			AirBreakController airController = FindObjectOfType<AirBreakController>();
 			if (airController != null)
 			if(airController.timer != airController.duration)
 				airController.timer = 0;
@@ -462,7 +462,7 @@ public class Player : MonoBehaviour
 		fly.Stop();
 		gameControll.Dead();
 		
-		SlowMoControll slowMoControl = FindObjectOfType (typeof(SlowMoControll)) as SlowMoControll;
+		SlowMoControll slowMoControl = FindObjectOfType<SlowMoControll>();
 		if (slowMoControl != null)
 			slowMoControl.Deactivate ();
 	}
